@@ -1,0 +1,20 @@
+public class LibSkill : UnityEngine.MonoBehaviour {
+    public DtoSkill[] _ArrSkill_01;
+    public DtoSkill[] _ArrSkill_02;
+    public DtoSkill[] _ArrSkill_03;
+    public DtoSkill[] _ArrSkill_04;
+    public DtoSkill[] _ArrSkill_05;
+    public DtoSkill[] _ArrSkill_06;
+    public DtoSkill[] _ArrSkill_07;
+    [UnityEngine.HideInInspector]
+    public System.Collections.Generic.Dictionary<string, DtoSkill> _DicSkillInfo;
+    private void Start() {
+        _DicSkillInfo = new System.Collections.Generic.Dictionary<string, DtoSkill>();
+        for (int i = 0; i < _ArrSkill_01.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_01[i]._SkillNo, _ArrSkill_01[i]);
+        }
+        for (int i = 0; i < _ArrSkill_02.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_02[i]._SkillNo, _ArrSkill_02[i]);
+        }
+    }
+}
