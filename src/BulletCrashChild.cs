@@ -14,7 +14,7 @@ using UnityEngine;
 public class BulletCrashChild : MonoBehaviour {
 
 	private DtoBullet _Bullet;
-	private SC_CollisionEffect _CollisionOption;
+	private CollisionEffect _CollisionOption;
 
 	public bool _IsLightningChain = false;
 	public GameObject _SkillLightningChain;

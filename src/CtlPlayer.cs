@@ -4,7 +4,7 @@ public class CtlPlayer : MonoBehaviour
 {
     public float speed = 6f;
 
-    public CtlJoystick MyStick;
+    public JoystickTouchZone MyStick;
     public UIGameButton _Abutton;
     public UIGameButton _Bbutton;
 

@@ -13,6 +13,16 @@ public class ManagerGame : MonoBehaviour
     [Header("- AUDIO SOUND -")]
 	public AudioClip[] _ArrSound;
 
+    // _ArrSound 슬롯 이름
+    public enum EnumSound
+    {
+        ButtonClick,
+        Upgrade,
+        PopupOpen,
+        MagicAttack,
+        RewardConfirm,
+    }
+
     public int _MAX_WAVE_NUM = 4;
 
     [Header("- Init config -")]

@@ -53,6 +53,14 @@ public class ManagerPlay : MonoBehaviour
     [Header("- AUDIO SOUND -")]
     public AudioClip[] _ArrSound;
 
+    // _ArrSound 슬롯 이름
+    public enum Soundkind
+    {
+        HIT,
+        POTION,
+        PLAYER_DIE,
+    }
+
     [Header("- Attribute -")]
     public bool _IsFeverMode;
     [HideInInspector]

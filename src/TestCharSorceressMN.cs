@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 [RequireComponent(typeof(Animation))]
 public class TestCharSorceressMN : MonoBehaviour
 {
-    public CtlJoystick _MyStick;
+    public JoystickTouchZone _MyStick;
     [Header("- Joystick -")]
     public float _MoveSpeed = 6;
     public Vector3 movementTargetPosition;

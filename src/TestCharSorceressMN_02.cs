@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class TestCharSorceressMN_02 : MonoBehaviour
 {
     public Text _TxtLog;
-    public CtlJoystick _MyStick;
+    public JoystickTouchZone _MyStick;
     [Header("- Joystick -")]
     public float _MoveSpeed = 6;
     public Vector3 movementTargetPosition;

@@ -10,7 +10,7 @@ public class TestSceneJoystick : MonoBehaviour {
 
 	public RectTransform _UI_Joystick;
 	public Canvas _UI_Canvas_Joystick;
-	public CtlJoystick _Joystick;
+	public JoystickTouchZone _Joystick;
 
 	private float _ScreenPoint_MAX_WIDTH = 9f;
 	private float _ScreenPoint_MAX_HEIGHT = 5f;

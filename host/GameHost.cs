@@ -1,0 +1,120 @@
+// The host: does the engine's part and no more. It holds the scenes (built in code), runs the
+// frame loop and turns typed commands into touches and key presses. Tests call the same functions.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class GameHost
+{
+    /// <summary>Forgets everything, points the save folder at saveFolder and loads the scene.</summary>
+    public static void Start(string scene, string saveFolder)
+    {
+        Engine.Reset();
+        Engine.SaveFolder = saveFolder;
+        Time.timeScale = 1f;
+        SceneRegistry.Register();
+        Engine.LoadScene(scene);
+    }
+
+    /// <summary>Runs one command line; returns what it prints.</summary>
+    public static string Run(string line)
+    {
+        string[] parts = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return string.Empty;
+        string arg = parts.Length > 1 ? parts[1] : string.Empty;
+        switch (parts[0])
+        {
+            case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return string.Empty;
+            case "show": return After(Show());
+            case "where": return After(Where(arg));
+            case "tap": return After(Tap(arg));
+            case "press": return After(Pointer(arg, true, false, Vector2.zero));
+            case "release": return After(Pointer(arg, false, false, Vector2.zero));
+            case "drag":
+                return After(Pointer(arg, false, true, new Vector2(float.Parse(parts[2], CultureInfo.InvariantCulture), float.Parse(parts[3], CultureInfo.InvariantCulture))));
+            case "key": return After(Key(arg));
+            default: return "unknown command: " + parts[0];
+        }
+    }
+
+    static string After(string output) { Engine.Frame(); return output; }
+
+    /// <summary>Runs the given seconds of game time, frame by frame; keys held by `key` go up at the end.</summary>
+    public static void Wait(float seconds)
+    {
+        int frames = (int)Math.Round(seconds / Engine.FrameStep);
+        for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
+        Input.ReleaseAll();
+    }
+
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder("scene: " + Engine.ActiveScene + "\n");
+        foreach (GameObject go in Active())
+        {
+            foreach (Text t in go.GetComponents<Text>()) sb.Append(go.name).Append(": ").Append((t.text ?? string.Empty).Replace("\n", " / ")).Append('\n');
+            foreach (Button b in go.GetComponents<Button>())
+                sb.Append("[").Append(go.name).Append("]").Append(b.enabled ? "" : " disabled").Append(b.interactable ? "" : " not interactable").Append('\n');
+            foreach (Animation a in go.GetComponents<Animation>())
+                if (a.playingClip != null) sb.Append(go.name).Append(" plays ").Append(a.playingClip).Append('\n');
+        }
+        return sb.ToString();
+    }
+
+    public static string Where(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) return "no active object " + name;
+        Transform t = go.transform;
+        return name + " at " + t.position + " rotation " + t.eulerAngles;
+    }
+
+    public static string Tap(string name)
+    {
+        Button b = Find(name)?.GetComponent<Button>();
+        if (b == null) return "no active button " + name;
+        if (!b.enabled || !b.interactable) return "button " + name + " does not respond";
+        b.onClick.Invoke();
+        return string.Empty;
+    }
+
+    public static string Pointer(string name, bool down, bool drag, Vector2 position)
+    {
+        GameObject go = Find(name);
+        if (go == null) return "no active object " + name;
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = drag ? position : (Vector2)go.transform.position };
+        Input.mousePosition = data.position;
+        if (drag) ExecuteEvents.Execute<IDragHandler>(go, h => h.OnDrag(data));
+        else if (down) { Input.PressKey(KeyCode.Mouse0); ExecuteEvents.Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data)); }
+        else { Input.ReleaseKey(KeyCode.Mouse0); ExecuteEvents.Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data)); }
+        return string.Empty;
+    }
+
+    public static string Key(string key)
+    {
+        if (!Enum.TryParse(key, true, out KeyCode code)) return "unknown key " + key;
+        Input.PressKey(code);
+        return string.Empty;
+    }
+
+    /// <summary>The active object by name, or by a path of names from an active object.</summary>
+    static GameObject Find(string name) { return GameObject.Find(name); }
+
+    static IEnumerable<GameObject> Active()
+    {
+        List<GameObject> roots = new List<GameObject>();
+        foreach (Transform t in AllRoots()) roots.AddRange(t.gameObject.GetComponentsInChildren<Transform>().Select(c => c.gameObject));
+        return roots;
+    }
+
+    static IEnumerable<Transform> AllRoots()
+    {
+        foreach (GameObject go in Engine.SceneObjects())
+            if (go.transform.parent == null && go.activeInHierarchy) yield return go.transform;
+    }
+}
