@@ -26,7 +26,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return o != null; }
-        public override bool Equals(object other) { return other is Object o ? this == o : (other == null && this == null); }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && _Destroyed); }
         public override int GetHashCode() { return _Id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
