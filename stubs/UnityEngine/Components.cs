@@ -129,11 +129,12 @@ namespace UnityEngine
             }
         }
         /// <summary>A ray from the camera through a screen point, the screen mapped onto a plane one unit
-        /// ahead (no renderer here).</summary>
+        /// ahead (no renderer here); an orthographic camera's screen spans 2 x orthographicSize in height.</summary>
         public Ray ScreenPointToRay(Vector3 pos)
         {
+            float h = orthographic ? 2f * orthographicSize : 1f, w = orthographic ? h * Screen.width / Screen.height : 1f;
             Vector3 local = new Vector3(pos.x / Screen.width - 0.5f, pos.y / Screen.height - 0.5f, 1f);
-            return new Ray(transform.TransformPoint(new Vector3(local.x, local.y, 0f)), transform.rotation * Vector3.forward);
+            return new Ray(transform.TransformPoint(new Vector3(local.x * w, local.y * h, 0f)), transform.rotation * Vector3.forward);
         }
     }
 
