@@ -258,7 +258,6 @@ public class TestDragonControl : MonoBehaviour {
 	/// <param name="type">int type</param>
 	public void OnHit(int type)
 	{
-		_AS = ActionState.HIT;
 		AnimHit(type);
 	}
 
