@@ -11,14 +11,15 @@ using UnityEngine.UI;
 
 public static class GameHost
 {
-    /// <summary>Forgets everything, points the save folder at saveFolder and loads the scene.</summary>
+    /// <summary>Forgets everything, points the save folder at saveFolder, loads the scene and runs its
+    /// first frame (a player sees the scene after its scripts' Start).</summary>
     public static void Start(string scene, string saveFolder)
     {
         Engine.Reset();
         Engine.SaveFolder = saveFolder;
-        Time.timeScale = 1f;
         SceneRegistry.Register();
         Engine.LoadScene(scene);
+        Engine.Frame();
     }
 
     /// <summary>Runs one command line; returns what it prints.</summary>
