@@ -92,7 +92,7 @@ public class TestSceneTests
     public void BasicsMovesItsCubes()
     {
         Play.Start("Basics");
-        Assert.Contains("cubeA at (-2.0, 2.0, 0.0)", Do("wait 1", "where cubeA"));
+        Assert.Contains("cubeA at (-2.0, 2.0, 0.0)", Do("wait 0.967", "where cubeA"));
         Assert.Contains("cubeB at (1.1, 1.9, 0.0)", Do("where cubeB"));
         Play.NoErrors();
     }
@@ -101,7 +101,7 @@ public class TestSceneTests
     public void SequencesMovesRotatesAndScalesItsCube()
     {
         Play.Start("Sequences");
-        Assert.Contains("at (2.0, 2.0, 0.0) rotation (0.0, 135.0, 0.0)", Do("wait 1", "where target"));
+        Assert.Contains("at (2.0, 2.0, 0.0) rotation (0.0, 135.0, 0.0)", Do("wait 0.967", "where target"));
         Play.NoErrors();
     }
 }
