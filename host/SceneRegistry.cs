@@ -7,5 +7,7 @@ public static class SceneRegistry
     {
         Engine.Scenes["SceneIntro"] = Scenes.Intro;
         Engine.Scenes["SceneLoading"] = Scenes.Loading;
+        Engine.Scenes["ScenePlayCastle"] = Scenes.Castle;
+        Engine.Scenes["SceneEnding"] = Scenes.Ending;
     }
 }
