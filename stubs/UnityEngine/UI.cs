@@ -224,7 +224,7 @@ namespace UnityEngine.AI
             Vector3 to = Flat(_Destination.Value - transform.position);
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist < 1e-4f) return;
-            float step = Math.Min(speed * dt, dist - stoppingDistance);
+            float step = Math.Min(speed * dt, dist - stoppingDistance * 0.99f); // ends inside the stopping distance
             Vector3 dir = to / dist;
             transform.position += dir * step;
             velocity = dir * speed;
