@@ -71,7 +71,7 @@ public static partial class Scenes
         ms._ArrAudioEffect = Build.Clips("EFFECT", 1);
 
         // The castle.
-        GameObject castle = At(Build.Obj("Castle"), 0f, -12f);
+        GameObject castle = At(Build.Obj("Castle"), 0f, -10f);
         castle.tag = "T_CASTLE";
         castle.AddComponent<DtoCastle>();
         castle.AddComponent<HUDInfo>()._Offset = new Vector3(0f, 4f, 0f);
@@ -84,7 +84,7 @@ public static partial class Scenes
         CameraFollow follow = camObj.AddComponent<CameraFollow>();
 
         // The hero.
-        GameObject hero = At(Build.Obj("Hero"), 6f, -6f);
+        GameObject hero = At(Build.Obj("Hero"), 8f, -3f);
         hero.tag = "Player";
         hero.AddComponent<DtoPlayer>();
         hero.AddComponent<HUDInfo>()._Offset = new Vector3(0f, 2f, 0f);
@@ -128,14 +128,14 @@ public static partial class Scenes
         GameObject gen = Build.Obj("EnemyGenerate2");
         gen.tag = "T_ENEMY_GENERATE";
         EnemyGenerate2 generate = gen.AddComponent<EnemyGenerate2>();
-        generate._ARR_POS_GENERATE = new[] { At(Build.Obj("GATE_LEFT", gen.transform), -5f, 18f).transform, At(Build.Obj("GATE_RIGHT", gen.transform), 5f, 18f).transform };
-        generate._POS_BOSS = At(Build.Obj("POS_BOSS", gen.transform), 0f, 12f).transform;
+        generate._ARR_POS_GENERATE = new[] { At(Build.Obj("GATE_LEFT", gen.transform), -5f, 10f).transform, At(Build.Obj("GATE_RIGHT", gen.transform), 5f, 10f).transform };
+        generate._POS_BOSS = At(Build.Obj("POS_BOSS", gen.transform), 0f, 6f).transform;
 
         // The guard tower beside the castle.
-        GameObject tower = At(Build.Obj("GuardTower"), -3f, -9f);
+        GameObject tower = At(Build.Obj("GuardTower"), -3f, -7f);
         SphereCollider range = tower.AddComponent<SphereCollider>();
         range.isTrigger = true;
-        range.radius = 8f;
+        range.radius = 6f;
         GuardTowerMN guardTower = tower.AddComponent<GuardTowerMN>();
         guardTower._POS_ATTACK = Build.Obj("POS_ATTACK", tower.transform);
         guardTower._POS_ATTACK.transform.localPosition = new Vector3(0f, 3f, 0f);
