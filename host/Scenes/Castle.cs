@@ -131,15 +131,15 @@ public static partial class Scenes
         generate._ARR_POS_GENERATE = new[] { At(Build.Obj("GATE_LEFT", gen.transform), -5f, 10f).transform, At(Build.Obj("GATE_RIGHT", gen.transform), 5f, 10f).transform };
         generate._POS_BOSS = At(Build.Obj("POS_BOSS", gen.transform), 0f, 6f).transform;
 
-        // The guard tower beside the castle.
-        GameObject tower = At(Build.Obj("GuardTower"), -3f, -7f);
+        // The guard tower by the left road.
+        GameObject tower = At(Build.Obj("GuardTower"), -7f, 0f);
         SphereCollider range = tower.AddComponent<SphereCollider>();
         range.isTrigger = true;
-        range.radius = 6f;
+        range.radius = 5f;
         GuardTowerMN guardTower = tower.AddComponent<GuardTowerMN>();
         guardTower._POS_ATTACK = Build.Obj("POS_ATTACK", tower.transform);
         guardTower._POS_ATTACK.transform.localPosition = new Vector3(0f, 3f, 0f);
-        guardTower._PF_SPELL = Bolt("TowerBolt", 9f, 0.5f, true, 3f, 14f);
+        guardTower._PF_SPELL = Bolt("TowerBolt", 9f, 0.5f, true, 3f, 6f);
 
         // The HUD.
         Transform c = Build.Canvas("Canvas").transform;
@@ -284,13 +284,14 @@ public static partial class Scenes
         return skill;
     }
 
-    /// <summary>A cool-down button of the play manager, with its count text and its blind.</summary>
+    /// <summary>A cool-down button of the play manager; its blind holds the count text.</summary>
     static Button SkillButton(ManagerPlay mp, Transform parent, string button, string text, string blind, UnityAction onClick)
     {
         Button b = Build.Button(button.TrimStart('_'), parent, onClick);
         Build.Set(mp, button, b);
-        Texts(mp, b.transform, text);
-        Build.Set(mp, blind, Build.Image(blind.TrimStart('_'), b.transform));
+        Image img = Build.Image(blind.TrimStart('_'), b.transform);
+        Build.Set(mp, blind, img);
+        Texts(mp, img.transform, text);
         return b;
     }
 
