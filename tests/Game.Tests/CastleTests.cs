@@ -276,4 +276,70 @@ public class CastleTests
         Assert.Equal("SceneIntro", Engine.ActiveScene);
         Play.NoErrors();
     }
+
+    [Fact]
+    public void BossCallWaitsForTheWaveKillTargetAndEvenWavesAdvance()
+    {
+        StartPlay(g => { g.SetWaveNumber(3); g.SetNowWaveKillCount(299); });
+        Assert.Null(GameObject.Find("BtnBossCall"));
+        Assert.Contains("TxtWaveCount: 299/300", GameHost.Show());
+        G.SetNowWaveKillCount(300);
+        GameHost.Wait(0.1f);
+        Assert.NotNull(GameObject.Find("BtnBossCall"));
+        Assert.Null(GameObject.Find("BgWaveCount"));
+
+        StartPlay(g => { g.SetWaveNumber(4); g.SetNowWaveKillCount(399); });
+        Assert.True(WaitFor(() => G.GetWaveNumber() == 5, 10f));
+        Assert.Equal(0, G.GetNowWaveKillCount());
+        Assert.Equal(1, G.GetMissionNowCnt(ManagerGame.MISSION_WAVE_CLEAR));
+        Assert.Null(GameObject.Find("BtnBossCall"));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ExperienceCarriesOverOnLevelUpAndStopsAtTheTopLevel()
+    {
+        StartPlay(g => g.SetHeroExp(900));
+        ManagerPlay.instance.AddExp(250);
+        Assert.Equal(2, G.GetHeroLevel());
+        Assert.Equal(150ul, G.GetHeroExp());
+        Assert.NotNull(GameObject.Find("EffLevelUp(Clone)"));
+        G.SetHeroLevel(50);
+        ManagerPlay.instance.AddExp(5000);
+        Assert.Equal(50, G.GetHeroLevel());
+        Assert.Equal(150ul, G.GetHeroExp());
+    }
+
+    [Fact]
+    public void EnemyStatsFollowTheirLevelBossesAndEventZones()
+    {
+        StartPlay();
+        LibEnemy lib = ManagerPlay.instance._LibEnemy;
+        DtoEnemy orc = UnityEngine.Object.Instantiate(lib._DicEnemy["E_ORC_001"]).GetComponent<DtoEnemy>();
+        DtoEnemy rune = UnityEngine.Object.Instantiate(lib._DicEnemy["E_SKULL_001"]).GetComponent<DtoEnemy>();
+        rune.GetComponent<EnemyBase>()._IsEvzone = true;
+        DtoEnemy boss = UnityEngine.Object.Instantiate(lib._DicEnemyBoss["E_BOSS_ORC_001"]).GetComponent<DtoEnemy>();
+        GameHost.Wait(0.1f);
+        Assert.Equal(new long[] { 14, 32, 12, 22, 101 }, new[] { orc._EnemyLv, orc._HP, orc._ATK, (long)orc._EnemyExp, orc._EnemyGold });
+        Assert.Equal(new long[] { 150, 400, 2000 }, new[] { rune._HP, (long)rune._EnemyExp, rune._EnemyGold });
+        Assert.Equal(new long[] { 28, 350, 75, 7, 1020 }, new[] { boss._EnemyLv, boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
+    }
+
+    [Fact]
+    public void CastleTakesDamageUnlessGodModeAndFallsAtZero()
+    {
+        StartPlay();
+        CastleMN castle = ManagerScenePlayNormal.instance._Castle;
+        castle.TakeDamage(1000);
+        Assert.Equal(2000, castle._CastleInfo._NowHP);
+        Assert.Equal(2f / 3f, castle._HUD._GoHUD.transform.Find("Health").localScale.x, 3);
+        G._IsGodMode = true;
+        castle.TakeDamage(1000);
+        Assert.Equal(2000, castle._CastleInfo._NowHP);
+        G._IsGodMode = false;
+        castle.TakeDamage(2000);
+        Assert.Equal(ManagerPlay.GameState.GAME_RESULT, ManagerPlay.instance._GS);
+        GameHost.Wait(0.6f);
+        Assert.NotNull(GameObject.Find("ResultDie"));
+    }
 }
