@@ -11,17 +11,15 @@ using UnityEngine.UI;
 
 public static class GameHost
 {
-    /// <summary>Forgets everything, points the save folder at saveFolder, loads the scene and runs its
-    /// first frame (a player sees the scene after its scripts' Start).</summary>
+    /// <summary>Forgets everything, points the save folder at saveFolder and loads the scene (its
+    /// scripts are awake; their Start runs in the first frame).</summary>
     public static void Start(string scene, string saveFolder)
     {
         Engine.Reset();
         Engine.SaveFolder = saveFolder;
         SceneRegistry.Register();
         Engine.LoadScene(scene);
-        Engine.Frame();
     }
-
     /// <summary>Runs one command line; returns what it prints.</summary>
     public static string Run(string line)
     {

@@ -15,6 +15,7 @@ public static class Program
             else scene = args[i];
         }
         GameHost.Start(scene, save);
+        Engine.Frame();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -15,5 +15,7 @@ public static class SceneRegistry
         Engine.Scenes["TestSceneJoystick"] = Scenes.TestJoystick;
         Engine.Scenes["Basics"] = Scenes.TweenBasics;
         Engine.Scenes["Sequences"] = Scenes.TweenSequences;
+        Engine.Scenes["ScenePlayCastle"] = Scenes.Castle;
+        Engine.Scenes["SceneEnding"] = Scenes.Ending;
     }
 }
