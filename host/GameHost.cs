@@ -102,8 +102,15 @@ public static class GameHost
         return string.Empty;
     }
 
-    /// <summary>The active object by name, or by a path of names from an active object.</summary>
-    static GameObject Find(string name) { return GameObject.Find(name); }
+    /// <summary>The active object by name, or by a path of names from an active object; NAME#N is the
+    /// N-th active object so named (rows copied into a list share their names).</summary>
+    static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        if (hash < 0) return GameObject.Find(name);
+        string n = name.Substring(0, hash);
+        return Engine.SceneObjects().Where(go => go.name == n && go.activeInHierarchy).ElementAtOrDefault(int.Parse(name.Substring(hash + 1)) - 1);
+    }
 
     static IEnumerable<GameObject> Active()
     {
