@@ -98,6 +98,11 @@ public static partial class Scenes
         Build.Button("BtnNext", help.transform, help.OnBtnNextClick);
         help._ArrHelp = new[] { Build.Ui("Help1", help.transform), Build.Ui("Help2", help.transform) };
         help._TxtPageNumber = Build.Text("TxtPageNumber", help.transform);
+
+        // Google Play Games: the achievements and ranking buttons of the HUD.
+        ManagerGpgsScript gpgs = ui.GetComponent<ManagerGpgsScript>();
+        Build.Button("BtnGPGsMission", canvas, gpgs.OnBtnMissionClick);
+        Build.Button("BtnGPGsRank", canvas, gpgs.OnBtnGPGsRankClick);
     }
 
     static T Popup<T>(string name, Transform canvas) where T : Component
