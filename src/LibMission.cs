@@ -77,7 +77,7 @@ public class LibMission : MonoBehaviour
             if (nMissionLevel == 1)
                 nResult = _MS_KILL_MONSTER_MaxCnt;
             else
-                nResult = (nMissionLevel - 1) * _MS_KILL_MONSTER_MaxCnt;
+                nResult = nMissionLevel * _MS_KILL_MONSTER_MaxCnt;
         }
         else if (missionNo.Equals(ManagerGame.MISSION_SPECIAL_SKILL_COUNT))
         {
