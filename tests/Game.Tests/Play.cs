@@ -19,6 +19,7 @@ public static class Play
     {
         save = save ?? NewSave();
         Engine.Output = TextWriter.Null;
+        UnityEngine.Random.InitState(1);
         GameHost.Start(scene, save);
         return save;
     }
