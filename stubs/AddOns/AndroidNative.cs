@@ -26,7 +26,8 @@ namespace UnityEngine
         static void Run()
         {
             foreach (KeyValuePair<int, Action> p in _Pending.ToList())
-                if (p.Key < Time.frameCount) { _Pending.Remove(p); Engine.Guard(p.Value); }
+                if (p.Key > Time.frameCount) _Pending.Remove(p); // asked before the engine was reset
+                else if (p.Key < Time.frameCount) { _Pending.Remove(p); Engine.Guard(p.Value); }
         }
     }
 }
