@@ -13,10 +13,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
         public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }
@@ -25,8 +23,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Write(message == null ? "Null" : message.ToString(), false); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { Engine.Write("Warning: " + message, false); }
         public static void LogError(object message) { Engine.Write("Error: " + message, true); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Engine.Write("Exception: " + exception, true); }
@@ -50,11 +46,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return _Down.Contains(key); }
         public static bool GetKey(KeyCode key) { return _Held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return _Up.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return _Down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return _Held.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return _Up.Contains(KeyCode.Mouse0 + button); }
-        public static bool anyKeyDown { get { return _Down.Count > 0; } }
 
         public static void PressKey(KeyCode key) { _Down.Add(key); _Held.Add(key); }
         public static void ReleaseKey(KeyCode key) { if (_Held.Remove(key)) _Up.Add(key); }
@@ -68,14 +60,12 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
         public static string persistentDataPath { get { Directory.CreateDirectory(Engine.SaveFolder); return Path.GetFullPath(Engine.SaveFolder); } }
-        public static int targetFrameRate { get; set; }
         public static void Quit() { Engine.Write("Application.Quit", false); Engine.QuitRequested = true; }
         public static void OpenURL(string url) { Engine.Write("OpenURL: " + url, false); }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
@@ -105,20 +95,14 @@ namespace UnityEngine
         }
         static void Set(string key, string value) { Values()[key] = value; Save(); }
         public static void Save() { File.WriteAllLines(_Path ?? Path.Combine(Application.persistentDataPath, "playerprefs.txt"), Values().Select(p => p.Key + "\t" + p.Value)); }
-        public static bool HasKey(string key) { return Values().ContainsKey(key); }
-        public static void DeleteKey(string key) { Values().Remove(key); Save(); }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static int GetInt(string key, int defaultValue = 0) { return Values().TryGetValue(key, out string v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values().TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static string GetString(string key, string defaultValue = "") { return Values().TryGetValue(key, out string v) ? v : defaultValue; }
     }
 
     public sealed class Camera : Behaviour
     {
         public bool orthographic;
-        public float orthographicSize = 5f, fieldOfView = 60f;
+        public float orthographicSize = 5f;
         public static Camera main
         {
             get
@@ -140,7 +124,6 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public float length = 1f;
         public AudioClip(string name) { this.name = name; }
     }
 
@@ -148,16 +131,12 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute, playOnAwake;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot;
         public int oneShotCount;
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { lastOneShot = c; oneShotCount++; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
+        public void PlayOneShot(AudioClip c) { oneShotCount++; }
     }
 
     public sealed class Sprite : Object
@@ -178,10 +157,8 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        public Vector3 velocity;
-        public bool isKinematic, useGravity = true;
+        public bool isKinematic;
         public void MovePosition(Vector3 position) { transform.position = position; }
-        public void AddForce(Vector3 force) { velocity += force; }
     }
 
     public class Collider : Component
@@ -211,13 +188,6 @@ namespace UnityEngine
         public float radius = 0.5f, height = 2f;
         public Vector3 center;
         internal override float Radius { get { return radius; } }
-        internal override Vector3 Center { get { return center; } }
-    }
-
-    public sealed class BoxCollider : Collider
-    {
-        public Vector3 size = Vector3.one, center;
-        internal override float Radius { get { return Math.Max(size.x, Math.Max(size.y, size.z)) / 2f; } }
         internal override Vector3 Center { get { return center; } }
     }
 
@@ -270,7 +240,7 @@ namespace UnityEngine
     public sealed class AnimationState
     {
         public string name;
-        public float length = 1f, time, speed = 1f, weight;
+        public float length = 1f, time, speed = 1f;
         public WrapMode wrapMode;
         public bool enabled;
         public AnimationClip clip;
@@ -293,20 +263,18 @@ namespace UnityEngine
             _States[newName] = new AnimationState { name = newName, length = c.length, clip = c, wrapMode = c.wrapMode };
         }
         public AnimationState this[string name] { get { return _States.TryGetValue(name, out AnimationState s) ? s : null; } }
-        public int GetClipCount() { return _States.Count; }
         public IEnumerator GetEnumerator() { return _States.Values.ToList().GetEnumerator(); }
         public bool isPlaying { get { return _Current != null; } }
         public bool IsPlaying(string name) { return _Current != null && _Current.name == name; }
         /// <summary>The clip now playing, for the host's show command.</summary>
         public string playingClip { get { return _Current?.name; } }
 
-        public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string name)
         {
             AnimationState s = this[name];
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
             _Queue.Clear();
-            _Current = s; s.time = 0f; s.enabled = true; s.weight = 1f;
+            _Current = s; s.time = 0f; s.enabled = true;
             return true;
         }
         public void CrossFade(string name) { Play(name); }
@@ -321,7 +289,6 @@ namespace UnityEngine
             return this[name];
         }
         public void Stop() { _Current = null; _Queue.Clear(); }
-        public void Stop(string name) { if (IsPlaying(name)) Stop(); }
 
         void IEngineTick.Tick(float dt)
         {
@@ -346,19 +313,15 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        public int fullPathHash, shortNameHash;
-        public float normalizedTime, length;
-        public int nameHash { get { return fullPathHash; } }
-        public bool IsName(string name) { return Animator.StringToHash(name) == fullPathHash || Animator.StringToHash(name) == shortNameHash; }
+        public int fullPathHash;
     }
 
     /// <summary>The Animator stand-in: keeps its parameters; the current state is the layer's default
-    /// state, "Base Layer.Idle", until Play names another.</summary>
+    /// state, "Base Layer.Idle".</summary>
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> _Params = new Dictionary<string, object>();
-        string _State = "Base Layer.Idle";
-        public float speed = 1f;
+        const string _State = "Base Layer.Idle";
         public readonly List<string> triggers = new List<string>();
 
         public static int StringToHash(string name)
@@ -373,14 +336,9 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { _Params[name] = value; }
         public bool GetBool(string name) { return _Params.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetTrigger(string name) { _Params[name] = true; triggers.Add(name); }
-        public void ResetTrigger(string name) { _Params.Remove(name); }
-        public void SetInteger(string name, int value) { _Params[name] = value; }
-        public void SetFloat(string name, float value) { _Params[name] = value; }
-        public void Play(string stateName) { _State = stateName.Contains(".") ? stateName : "Base Layer." + stateName; }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { fullPathHash = StringToHash(_State), shortNameHash = StringToHash(_State.Substring(_State.LastIndexOf('.') + 1)), length = 1f };
+            return new AnimatorStateInfo { fullPathHash = StringToHash(_State) };
         }
     }
 }

@@ -37,7 +37,7 @@ namespace UnityEngine
         static string _PendingScene;
         static bool _Loading;
 
-        class InvokeEntry { public MonoBehaviour Target; public string Method; public float Time, Repeat; }
+        class InvokeEntry { public MonoBehaviour Target; public string Method; public float Time; }
 
         #region scenes
         /// <summary>Destroys everything, even objects kept across loads, and forgets the time.</summary>
@@ -108,8 +108,6 @@ namespace UnityEngine
             _Components.Add(c);
             if (!_Loading && c.gameObject.activeInHierarchy) WakeComponent(c);
         }
-
-        internal static void ParentChanged(Transform t) { }
 
         internal static void Wake(GameObject root)
         {
@@ -188,11 +186,9 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameStep;
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.fixedDeltaTime = FrameStep;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += FrameStep;
 
             RunStarts();
             foreach (MonoBehaviour mb in Live()) Call(mb, "FixedUpdate");
@@ -249,17 +245,15 @@ namespace UnityEngine
                 if (e.Target._Destroyed) { _Invokes.Remove(e); continue; }
                 e.Time -= Time.deltaTime;
                 if (e.Time > 0f) continue;
-                if (e.Repeat > 0f) e.Time += e.Repeat; else _Invokes.Remove(e);
+                _Invokes.Remove(e);
                 Call(e.Target, e.Method);
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
         {
-            _Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = time, Repeat = repeat });
+            _Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = time });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string method) { _Invokes.RemoveAll(e => e.Target == mb && (method == null || e.Method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return _Invokes.Any(e => e.Target == mb && e.Method == method); }
         #endregion
 
         #region coroutines
@@ -291,7 +285,6 @@ namespace UnityEngine
                 if (w is WaitForSeconds wfs) { co._Left -= Time.deltaTime; if (co._Left > 0f) continue; }
                 else if (w is AsyncOperation op) { if (!op.isDone) continue; }
                 else if (w is Coroutine other) { if (!other._Done) continue; }
-                else if (w is CustomYieldInstruction cy) { if (cy.keepWaiting) continue; }
                 Step(co);
                 if (co._Done) _Coroutines.Remove(co);
             }
@@ -400,7 +393,7 @@ namespace UnityEngine
             if (rect)
             {
                 RectTransform from = (RectTransform)src.transform, to = (RectTransform)go.transform;
-                to.sizeDelta = from.sizeDelta; to.anchorMin = from.anchorMin; to.anchorMax = from.anchorMax; to.pivot = from.pivot;
+                to.sizeDelta = from.sizeDelta;
             }
             if (parent != null) { go.transform._Parent = parent; parent._Children.Add(go.transform); }
             map[src] = go; map[src.transform] = go.transform;
@@ -474,21 +467,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> _Predicate;
-        public WaitUntil(Func<bool> predicate) { _Predicate = predicate; }
-        public override bool keepWaiting { get { return !_Predicate(); } }
-    }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour _Owner;
@@ -503,7 +481,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
