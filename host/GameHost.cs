@@ -67,7 +67,7 @@ public static class GameHost
 
     public static string Where(string name)
     {
-        GameObject go = GameObject.Find(name);
+        GameObject go = Find(name);
         if (go == null) return "no active object " + name;
         Transform t = go.transform;
         return name + " at " + t.position + " rotation " + t.eulerAngles;
