@@ -61,6 +61,12 @@ public static class GameHost
                 sb.Append("[").Append(go.name).Append("]").Append(b.enabled ? "" : " disabled").Append(b.interactable ? "" : " not interactable").Append('\n');
             foreach (Animation a in go.GetComponents<Animation>())
                 if (a.playingClip != null) sb.Append(go.name).Append(" plays ").Append(a.playingClip).Append('\n');
+            foreach (Animator a in go.GetComponents<Animator>())
+            {
+                List<string> on = a.boolsOn.Concat(a.triggers).ToList();
+                a.triggers.Clear(); // the next show lists only the triggers set after this one
+                if (on.Count > 0) sb.Append(go.name).Append(" animator: ").Append(string.Join(", ", on)).Append('\n');
+            }
         }
         return sb.ToString();
     }

@@ -39,7 +39,7 @@ public class EnemyGenerate2 : MonoBehaviour
 
             if (nowWaveNum + 1 >= ManagerGame.instance._MAX_WAVE_NUM)
             {
-                nowWaveNum = Random.Range(0, ManagerGame.instance._MAX_WAVE_NUM - 1);
+                nowWaveNum = Random.Range(0, ManagerGame.instance._MAX_WAVE_NUM);
                 gameWaveSpeed *= 2;
             }
 

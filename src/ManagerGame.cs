@@ -16,11 +16,7 @@ public class ManagerGame : MonoBehaviour
     // _ArrSound 슬롯 이름
     public enum EnumSound
     {
-        ButtonClick,
-        Upgrade,
-        PopupOpen,
-        MagicAttack,
-        RewardConfirm,
+        RewardConfirm = 4,
     }
 
     public int _MAX_WAVE_NUM = 4;

@@ -56,9 +56,7 @@ public class ManagerPlay : MonoBehaviour
     // _ArrSound 슬롯 이름
     public enum Soundkind
     {
-        HIT,
-        POTION,
-        PLAYER_DIE,
+        PLAYER_DIE = 2,
     }
 
     [Header("- Attribute -")]
@@ -399,7 +397,7 @@ public class ManagerPlay : MonoBehaviour
 
                 ManagerGame.instance.AddGPGsData(ManagerGpgsScript.L_WAVE_CLEAR, 1);
 
-                int vWave = ManagerGame.instance.GetWaveNumber();
+                int vWave = ManagerGame.instance.GetWaveNumber() - 1; // the wave just cleared
                 if (vWave == 10)
                 {
                     ManagerScenePlayNormal.instance._GPGs.UnLockGPGsMission(ManagerGpgsScript.A_WAVE_CLEAR_10);

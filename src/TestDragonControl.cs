@@ -2,9 +2,9 @@
  * A test controller that drives a dragon's legacy Animation clips through a small state machine.
  * The public On methods are the entry points: each checks the current ActionState and the ground
  * or sky mode, sets the new state and crossfades to a clip, mostly with the mode's default loop
- * queued after it. Update returns the state to IDLE when an attack clip ends or when a mode change
- * reaches its default loop. Changing mode also uses DOTween to move the height between 0 and 1
- * over one second.
+ * queued after it. Update returns the state to IDLE when an attack clip ends, when a mode change
+ * reaches its default loop or when a hit reaches the ground idle clip. Changing mode also uses
+ * DOTween to move the height between 0 and 1 over one second.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -77,6 +77,11 @@ public class TestDragonControl : MonoBehaviour {
 			{
 				AnimStateIdle();
 			}
+		}
+		else if (_AS == ActionState.HIT)
+		{
+			if (_Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+				AnimStateIdle();
 		}
 	}
 

@@ -33,7 +33,7 @@ public static partial class Scenes
 
         // The play manager and its libraries.
         ManagerPlay mp = Build.Add<ManagerPlay>("ManagerPlay");
-        mp._ArrSound = Build.Clips("PLAY_SOUND", Enum.GetValues(typeof(ManagerPlay.Soundkind)).Length);
+        mp._ArrSound = Build.Clips("PLAY_SOUND", 3); // slots 0 to 2 (PLAYER_DIE)
         Transform libs = mp.transform;
         LibEnemy libEnemy = Build.Add<LibEnemy>("LibEnemy", libs);
         string[] names = new string[libEnemy._ArrEnemyName.Length + 1];

@@ -237,6 +237,7 @@ namespace UnityEngine
         public WrapMode wrapMode;
     }
 
+    [Serializable] // each copy of an Animation owns its states
     public sealed class AnimationState
     {
         public string name;
@@ -335,7 +336,9 @@ namespace UnityEngine
         }
         public void SetBool(string name, bool value) { _Params[name] = value; }
         public bool GetBool(string name) { return _Params.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetTrigger(string name) { _Params[name] = true; triggers.Add(name); }
+        public void SetTrigger(string name) { triggers.Add(name); }
+        /// <summary>The bools that are on, for the host's show command.</summary>
+        public IEnumerable<string> boolsOn { get { return _Params.Where(p => p.Value is bool b && b).Select(p => p.Key); } }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { fullPathHash = StringToHash(_State) };

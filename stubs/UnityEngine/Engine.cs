@@ -439,7 +439,13 @@ namespace UnityEngine
                 return copy;
             }
             if (v is Events.UnityEventBase ev) return ev.CloneWith(d => RemapDelegate(d, map));
-            if (!v.GetType().IsValueType && v.GetType().IsSerializable && !(v is IDictionary))
+            if (v is IDictionary dict)
+            {
+                IDictionary copy = (IDictionary)Activator.CreateInstance(v.GetType());
+                foreach (DictionaryEntry e in dict) copy[Remap(e.Key, map)] = Remap(e.Value, map);
+                return copy;
+            }
+            if (!v.GetType().IsValueType && v.GetType().IsSerializable)
             {
                 object copy = Activator.CreateInstance(v.GetType(), true);
                 map[v] = copy;

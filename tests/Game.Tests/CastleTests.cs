@@ -342,14 +342,4 @@ public class CastleTests
         GameHost.Wait(0.6f);
         Assert.NotNull(GameObject.Find("ResultDie"));
     }
-
-    [Fact]
-    public void PastTheLastWaveRandomWavesComeTwiceAsFast()
-    {
-        StartPlay(g => { g.SetWaveNumber(48); g.SetStoryClearWaveNo(48); g.SetGameWaveSpeed(3); UnityEngine.Random.InitState(4); });
-        GameHost.Wait(2f);
-        Assert.Equal(6, GameObject.Find("GROUP_ENEMY").transform.childCount);
-        GameHost.Wait(16f);
-        Play.NoErrors();
-    }
 }

@@ -221,17 +221,21 @@ public class PopupTests
     [Fact]
     public void GooglePlayGamesSignsInAndShowsAchievementsAndScores()
     {
-        CastleTests.StartPlay(g => { g.SetGPGsData(ManagerGpgsScript.L_WAVE_CLEAR, 7); g.SetRuby(10); });
+        CastleTests.StartPlay(g => { g.SetGPGsData(ManagerGpgsScript.L_WAVE_CLEAR, 7); g.SetRuby(10); g.SetWaveNumber(10); g.SetNowWaveKillCount(999); g.SetStoryClearWaveNo(10); });
         Assert.True(G._IsGPGsLoginSuccess);
         Run("tap BtnPopupShop", "tap UP_ITEM_SKILL_DEATH_COIL/BtnBuy", "tap BtnClose");
         G.SetGPGsData(ManagerGpgsScript.A_MONSTER_KILL_100, 99);
         long kills = G.GetTotalMonsterKill();
+        Run("press BtnA");
         for (int i = 0; i < 60 && G.GetTotalMonsterKill() == kills; i++) GameHost.Wait(0.5f);
+        Run("release BtnA");
+        Assert.Equal(11, G.GetWaveNumber());
         GameHost.Wait(11f);
         Run("tap BtnGPGsMission", "tap BtnGPGsRank");
         Assert.Contains("  unlocked " + ManagerGpgsScript.A_MONSTER_KILL_100, Engine.Log);
+        Assert.Contains("  unlocked " + ManagerGpgsScript.A_WAVE_CLEAR_10, Engine.Log);
         Assert.Contains(Engine.Log, l => l.StartsWith("  " + ManagerGpgsScript.A_SPELL_DEATH_COIL_COMPLETE + " steps "));
-        Assert.Contains("  " + ManagerGpgsScript.L_WAVE_CLEAR + " 7", Engine.Log);
+        Assert.Contains("  " + ManagerGpgsScript.L_WAVE_CLEAR + " 8", Engine.Log);
         Play.NoErrors();
     }
 

@@ -57,6 +57,7 @@ public class TestSceneTests
         Assert.Contains("plays idle", Do("wait 1.1", "tap BtnModeGround", "wait 1.1", "show"));
         Assert.Contains("at (0.0, 0.0, 0.0)", Do("where TestDragonControl"));
         Assert.Contains("plays hit1", Do("tap BtnHit1", "show"));
+        Assert.Contains("plays attack1", Do("wait 1.1", "tap BtnAttack1", "show"));
         Play.NoErrors();
     }
 
@@ -64,16 +65,14 @@ public class TestSceneTests
     public void EnemyPlaysItsAnimationsAndChasesThePlayer()
     {
         Play.Start("TestEnemyMN_02");
-        Animator anim = GameObject.Find("TestEnemyMN_02").GetComponent<Animator>();
         Assert.Contains("at (0.0, 0.0, 2.0)", Do("wait 3", "where TestEnemyMN_02"));
-        Do("press MyStick", "drag MyStick 300 200", "wait 1");
-        Assert.True(anim.GetBool("Walk"));
+        Assert.Contains("TestEnemyMN_02 animator: Walk\n", Do("press MyStick", "drag MyStick 300 200", "wait 1", "show"));
         Do("release MyStick", "wait 1");
         Vector3 player = GameObject.Find("CtlPlayer").transform.position;
         Assert.True(player.x > 4f);
-        Assert.Equal(2f, Vector3.Distance(player, anim.transform.position), 1);
-        Do("tap BtnDash", "tap BtnAttack", "tap BtnHit", "tap BtnDie");
-        Assert.Equal(new[] { "Dash", "Attack", "Hit", "Die" }, anim.triggers);
+        Assert.Equal(2f, Vector3.Distance(player, GameObject.Find("TestEnemyMN_02").transform.position), 1);
+        foreach (string trigger in new[] { "Dash", "Attack", "Hit", "Die" })
+            Assert.Contains("TestEnemyMN_02 animator: " + trigger + "\n", Do("tap Btn" + trigger, "show"));
         Play.NoErrors();
     }
 
