@@ -1,4 +1,4 @@
-// Starts the game: `dotnet run --project host [-- SCENE] [--save DIR]` (or CASTLE_SAVE=DIR); reads
+// Starts the game: `dotnet run --project host [-- SCENE] [--save DIR]`; reads
 // commands from standard input, one a line, until quit, the end of input or the game quits.
 using System;
 using UnityEngine;
@@ -8,7 +8,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string scene = "SceneIntro";
-        string save = Environment.GetEnvironmentVariable("CASTLE_SAVE") ?? "save";
+        string save = "save";
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];

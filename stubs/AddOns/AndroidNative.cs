@@ -99,13 +99,11 @@ public class GooglePlayConnection
 {
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
     public static readonly GooglePlayConnection Instance = new GooglePlayConnection();
-    public bool IsConnected { get; private set; }
 
     public void Connect()
     {
         Services.Later(() =>
         {
-            IsConnected = true;
             Debug.Log("Google Play: signed in as an offline player");
             ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult { IsSuccess = true });
         });

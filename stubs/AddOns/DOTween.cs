@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
     public abstract class Tween
@@ -19,8 +19,6 @@ namespace DG.Tweening
         internal bool _Relative, _Killed, _Nested;
 
         public float Duration(bool includeLoops = true) { return includeLoops && _Loops > 1 ? _Duration * _Loops : _Duration; }
-        public bool IsActive() { return !_Killed; }
-        public void Kill() { _Killed = true; }
 
         /// <summary>Moves the tween to a time within one pass.</summary>
         internal abstract void Goto(float t);

@@ -20,16 +20,14 @@ public static class SC_Helper
 
 public class SC_SpellObject : MonoBehaviour
 {
-    public GameObject target;
-
     public void SpawnSpell(object at) { Place(at); }
     public void FireProjectile(object at) { Place(at); }
 
     void Place(object at)
     {
         if (at is Vector3 pos) transform.position = pos;
-        else if (at is Transform t) { target = t.gameObject; transform.position = t.position; }
-        else if (at is GameObject go) { target = go; transform.position = go.transform.position; }
-        else if (at is GameObject[] path && path.Length > 0) { target = path[path.Length - 1]; transform.position = path[0].transform.position; }
+        else if (at is Transform t) transform.position = t.position;
+        else if (at is GameObject go) transform.position = go.transform.position;
+        else if (at is GameObject[] path && path.Length > 0) transform.position = path[0].transform.position;
     }
 }

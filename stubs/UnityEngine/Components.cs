@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
@@ -22,20 +21,11 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Write(message == null ? "Null" : message.ToString(), false); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message) { Engine.Write("Error: " + message, true); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Engine.Write("Exception: " + exception, true); }
     }
 
-    public enum KeyCode
-    {
-        None, Backspace, Tab, Return, Escape, Space, Delete,
-        UpArrow, DownArrow, RightArrow, LeftArrow,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0, Mouse1, Mouse2, Menu,
-    }
+    public enum KeyCode { Escape, Mouse0 }
 
     /// <summary>Keys and the mouse, fed by the host: a key pressed is "down" for one frame and held
     /// until the host releases it.</summary>
@@ -55,7 +45,7 @@ namespace UnityEngine
         internal static void Clear() { _Down.Clear(); _Held.Clear(); _Up.Clear(); }
     }
 
-    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
@@ -146,12 +136,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
     }
 
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -185,7 +173,7 @@ namespace UnityEngine
 
     public sealed class CapsuleCollider : Collider
     {
-        public float radius = 0.5f, height = 2f;
+        public float radius = 0.5f;
         public Vector3 center;
         internal override float Radius { get { return radius; } }
         internal override Vector3 Center { get { return center; } }
@@ -241,31 +229,26 @@ namespace UnityEngine
     public sealed class AnimationState
     {
         public string name;
-        public float length = 1f, time, speed = 1f;
+        public float length = 1f, time;
         public WrapMode wrapMode;
-        public bool enabled;
-        public AnimationClip clip;
     }
 
     /// <summary>The legacy Animation stand-in: clips by name with a length; CrossFade plays at once,
     /// the queued forms after the current clip ends; Once clips stop at their length.</summary>
-    public sealed class Animation : Behaviour, IEnumerable, IEngineTick
+    public sealed class Animation : Behaviour, IEngineTick
     {
         readonly Dictionary<string, AnimationState> _States = new Dictionary<string, AnimationState>();
         readonly List<string> _Queue = new List<string>();
         AnimationState _Current;
         public WrapMode wrapMode;
         public AnimationClip clip;
-        public bool playAutomatically = true;
         bool _AutoPlayed;
 
         public void AddClip(AnimationClip c, string newName)
         {
-            _States[newName] = new AnimationState { name = newName, length = c.length, clip = c, wrapMode = c.wrapMode };
+            _States[newName] = new AnimationState { name = newName, length = c.length, wrapMode = c.wrapMode };
         }
         public AnimationState this[string name] { get { return _States.TryGetValue(name, out AnimationState s) ? s : null; } }
-        public IEnumerator GetEnumerator() { return _States.Values.ToList().GetEnumerator(); }
-        public bool isPlaying { get { return _Current != null; } }
         public bool IsPlaying(string name) { return _Current != null && _Current.name == name; }
         /// <summary>The clip now playing, for the host's show command.</summary>
         public string playingClip { get { return _Current?.name; } }
@@ -275,13 +258,11 @@ namespace UnityEngine
             AnimationState s = this[name];
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
             _Queue.Clear();
-            _Current = s; s.time = 0f; s.enabled = true;
+            _Current = s; s.time = 0f;
             return true;
         }
         public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
         public AnimationState CrossFadeQueued(string name) { return Queue(name); }
-        public AnimationState CrossFadeQueued(string name, float fadeLength) { return Queue(name); }
         public AnimationState PlayQueued(string name) { return Queue(name); }
         AnimationState Queue(string name)
         {
@@ -289,17 +270,15 @@ namespace UnityEngine
             _Queue.Add(name);
             return this[name];
         }
-        public void Stop() { _Current = null; _Queue.Clear(); }
 
         void IEngineTick.Tick(float dt)
         {
-            if (!_AutoPlayed) { _AutoPlayed = true; if (playAutomatically && clip != null && _Current == null) Play(clip.name); }
+            if (!_AutoPlayed) { _AutoPlayed = true; if (clip != null && _Current == null) Play(clip.name); }
             if (_Current == null) return;
-            _Current.time += dt * _Current.speed;
+            _Current.time += dt;
             WrapMode mode = _Current.wrapMode == WrapMode.Default ? wrapMode : _Current.wrapMode;
             bool ends = mode == WrapMode.Once || mode == WrapMode.Default;
             if (_Current.time < _Current.length || !(ends || _Queue.Count > 0)) return;
-            _Current.enabled = false;
             if (_Queue.Count > 0)
             {
                 string next = _Queue[0];

@@ -187,7 +187,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = FrameStep * Time.timeScale;
-            Time.fixedDeltaTime = FrameStep;
             Time.time += Time.deltaTime;
 
             RunStarts();
@@ -225,7 +224,7 @@ namespace UnityEngine
                     if (mb._Destroyed || !_Started.Add(mb)) continue;
                     MethodInfo m = FindMethod(mb.GetType(), "Start", null);
                     if (m != null && m.ReturnType == typeof(IEnumerator))
-                        Guard(() => StartCoroutine(mb, (IEnumerator)m.Invoke(mb, null), "Start"));
+                        Guard(() => StartCoroutine(mb, (IEnumerator)m.Invoke(mb, null)));
                     else Call(mb, "Start");
                 }
             }
@@ -257,22 +256,13 @@ namespace UnityEngine
         #endregion
 
         #region coroutines
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { _Owner = owner, _Name = name, _Routine = routine };
+            Coroutine co = new Coroutine { _Owner = owner };
             co._Stack.Push(routine);
             _Coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine co in _Coroutines) if (co._Owner == owner && (name == null || co._Name == name)) co._Done = true;
-        }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in _Coroutines) if (co._Owner == owner && co._Routine == routine) co._Done = true;
         }
 
         static void RunCoroutines()
@@ -389,7 +379,7 @@ namespace UnityEngine
         {
             bool rect = src.transform is RectTransform;
             GameObject go = new GameObject(src.name, rect ? new[] { typeof(RectTransform) } : new Type[0]);
-            go.tag = src.tag; go.layer = src.layer; go._ActiveSelf = src._ActiveSelf;
+            go.tag = src.tag; go._ActiveSelf = src._ActiveSelf;
             if (rect)
             {
                 RectTransform from = (RectTransform)src.transform, to = (RectTransform)go.transform;
@@ -476,8 +466,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour _Owner;
-        internal string _Name;
-        internal IEnumerator _Routine;
         internal readonly Stack<IEnumerator> _Stack = new Stack<IEnumerator>();
         internal object _Wait;
         internal float _Left;

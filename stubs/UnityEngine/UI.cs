@@ -153,7 +153,6 @@ namespace UnityEngine.AI
         public float speed = 3.5f, stoppingDistance;
         Vector3? _Destination;
 
-        public Vector3 destination { get { return _Destination ?? transform.position; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { _Destination = target; return true; }
 
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0f, v.z); }

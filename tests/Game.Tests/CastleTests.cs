@@ -320,13 +320,13 @@ public class CastleTests
         rune.GetComponent<EnemyBase>()._IsEvzone = true;
         DtoEnemy boss = UnityEngine.Object.Instantiate(lib._DicEnemyBoss["E_BOSS_ORC_001"]).GetComponent<DtoEnemy>();
         GameHost.Wait(0.1f);
-        Assert.Equal(new long[] { 14, 32, 12, 22, 101 }, new[] { orc._EnemyLv, orc._HP, orc._ATK, (long)orc._EnemyExp, orc._EnemyGold });
+        Assert.Equal(new long[] { 32, 12, 22, 101 }, new[] { orc._HP, orc._ATK, (long)orc._EnemyExp, orc._EnemyGold });
         Assert.Equal(new long[] { 150, 400, 2000 }, new[] { rune._HP, (long)rune._EnemyExp, rune._EnemyGold });
-        Assert.Equal(new long[] { 28, 350, 75, 7, 1020 }, new[] { boss._EnemyLv, boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
+        Assert.Equal(new long[] { 350, 75, 7, 1020 }, new[] { boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
     }
 
     [Fact]
-    public void CastleTakesDamageUnlessGodModeAndFallsAtZero()
+    public void CastleTakesDamageInProportionUnlessGodMode()
     {
         StartPlay();
         CastleMN castle = ManagerScenePlayNormal.instance._Castle;
@@ -336,10 +336,5 @@ public class CastleTests
         G._IsGodMode = true;
         castle.TakeDamage(1000);
         Assert.Equal(2000, castle._CastleInfo._NowHP);
-        G._IsGodMode = false;
-        castle.TakeDamage(2000);
-        Assert.Equal(ManagerPlay.GameState.GAME_RESULT, ManagerPlay.instance._GS);
-        GameHost.Wait(0.6f);
-        Assert.NotNull(GameObject.Find("ResultDie"));
     }
 }

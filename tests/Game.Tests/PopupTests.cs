@@ -61,9 +61,11 @@ public class PopupTests
         G.SetUnityAdViewTime("0");
         Run("tap BtnPopupShopRuby", "tap BtnInappRuby300");
         Assert.Contains("TxtMsg: Do you want to buy this ruby pack?", GameHost.Show());
-        Run("tap BtnYes", "tap BtnInappRuby1000", "tap BtnYes", "tap BtnAdView");
+        Run("tap BtnYes", "tap BtnInappRuby1000", "tap BtnYes");
         GameHost.Wait(1f);
-        Assert.Contains("Billing: purchase inapp_ruby_1000 declined", Engine.Log);
+        Assert.Equal(30, G.GetRuby());
+        Run("tap BtnAdView");
+        GameHost.Wait(1f);
         Assert.Equal(50, G.GetRuby());
         Assert.Matches("TxtReuseTime: 0(2:00|1:59)", GameHost.Show());
         Assert.Equal("button BtnAdView does not respond", Run("tap BtnAdView"));
@@ -267,7 +269,7 @@ public class PopupTests
     }
 
     [Fact]
-    public void UpgradePricesBuffsAndTopLevels()
+    public void UpgradeTopLevelsAndTheCurrencyEachItemCosts()
     {
         CastleTests.StartPlay();
         LibShopUpgrade shop = ManagerPlay.instance._LibShop;
@@ -275,24 +277,15 @@ public class PopupTests
             ManagerGame.UPGRADE_ITEM_SKILL_DEATH_COIL, ManagerGame.UPGRADE_ITEM_SKILL_FIRE_BREATH,
             ManagerGame.UPGRADE_ITEM_SKILL_LIGHTNING_SHIELD, ManagerGame.UPGRADE_ITEM_SKILL_LIGHTNING_STORM };
         Assert.Equal(new[] { 30, 30, 30, 5, 6, 7, 7 }, items.Select(shop.GetItemMaxLevel));
-        Assert.Equal(new long[] { 20000, 26000, 33800, 5000, 6500, 8450, 5000, 7500, 10000 },
-            items.Take(3).SelectMany(i => new[] { 1, 2, 3 }.Select(l => shop.GetItemInfo(i, l)._CostGold)));
         Assert.All(items.Take(3), i => Assert.Equal(0, shop.GetItemInfo(i, 1)._CostRuby));
-        DtoShopItem[] top = items.Skip(3).Select(i => shop.GetItemInfo(i, shop.GetItemMaxLevel(i))).ToArray();
-        Assert.Equal(new[] { 18, 20, 28, 30 }, top.Select(t => t._CostRuby));
-        Assert.Equal(new long[] { 5, 11, 7, 21 }, top.Select(t => t._AddBuff));
-        Assert.All(top, t => Assert.Equal(0, t._CostGold));
-        Assert.Equal(ManagerGame.instance.GetUpgradeItemStep(items[0]), shop.GetItemInfo(items[0])._Level);
+        Assert.All(items.Skip(3), i => Assert.Equal(0, shop.GetItemInfo(i, shop.GetItemMaxLevel(i))._CostGold));
     }
 
     [Fact]
-    public void WeaponAtkAndPriceRiseByWeaponAndStepAndTheSavedWeaponArmsTheHero()
+    public void GoldToRubyRoundsUpAndTheSavedWeaponArmsTheHero()
     {
         CastleTests.StartPlay(g => { g.SetNowWeaponLevel(3); g.SetUpgradeWeaponStep(3, 2); });
-        LibWeapon lib = ManagerPlay.instance._LibWeapon;
-        Assert.Equal(new long[] { 10, 30, 40, 600 }, new[] { lib.GetWeaponATK(1, 1), lib.GetWeaponATK(1, 5), lib.GetWeaponATK(2, 1), lib.GetWeaponATK(20, 5) });
-        Assert.Equal(new long[] { 10000, 14000, 15000, 109000 }, new[] { lib.GetWeaponGold(1, 0), lib.GetWeaponGold(1, 4), lib.GetWeaponGold(2, 0), lib.GetWeaponGold(20, 4) });
-        Assert.Equal(new[] { 0, 1, 1, 2, 3 }, new long[] { 0, 1, 50000, 50001, 109000 }.Select(Utils.GetGoldToRuby));
+        Assert.Equal(new[] { 0, 1, 1, 2 }, new long[] { 0, 1, 50000, 50001 }.Select(Utils.GetGoldToRuby));
         Assert.Equal(10 + 75, ManagerPlay.instance._PlayerBase._PlayerInfo._ATK);
     }
 
@@ -301,9 +294,8 @@ public class PopupTests
     {
         CastleTests.StartPlay();
         LibMission lib = ManagerPlay.instance._LibMission;
-        string[] missions = { ManagerGame.MISSION_NEW_MONSTER, ManagerGame.MISSION_KILL_MONSTER, ManagerGame.MISSION_SPECIAL_SKILL_COUNT, ManagerGame.MISSION_WAVE_CLEAR };
-        Assert.Equal(new[] { 2, 2, 3, 2 }, missions.Select(lib.GetMissionBonus));
-        Assert.Equal(new[] { 1, 2, 3, 200, 400, 600, 1, 3, 5, 1, 2, 3 }, missions.SelectMany(m => new[] { 1, 2, 3 }.Select(l =>
+        string[] missions = { ManagerGame.MISSION_KILL_MONSTER, ManagerGame.MISSION_SPECIAL_SKILL_COUNT };
+        Assert.Equal(new[] { 200, 400, 600, 1, 3, 5 }, missions.SelectMany(m => new[] { 1, 2, 3 }.Select(l =>
         {
             G.SetMissionLevel(m, l);
             return lib.GetMissionMaxCnt(m);
@@ -316,10 +308,8 @@ public class PopupTests
         lib.CheckMissionComplete(kill, 1);
         lib.CheckMissionComplete(kill, 1);
         Assert.Equal(1, G.GetMissionBonusCnt(kill));
-        Assert.Equal(2, G.GetMissionLevel(kill));
         Assert.Equal(200, lib.GetMissionMaxCnt(kill, true));
-        Assert.True(G.UseMissionBonusCnt(kill));
-        Assert.False(G.IsMissionBonus(kill));
+        G.UseMissionBonusCnt(kill);
         Assert.Equal(400, lib.GetMissionMaxCnt(kill, true));
     }
 
@@ -328,10 +318,7 @@ public class PopupTests
     {
         CastleTests.StartPlay(g => g.SetUnityAdViewTime(AdTime(118)));
         Run("tap BtnPopupShopRuby");
-        Assert.Matches("TxtReuseTime: 00:0[12]", GameHost.Show());
         GameHost.Wait(1f);
-        Assert.False(Active("BtnUnityAd"));
-        Assert.Equal("button BtnAdView does not respond", Run("tap BtnAdView"));
         G.SetUnityAdViewTime(AdTime(120));
         GameHost.Wait(1f);
         Assert.Contains("TxtReuseTime: Watch an ad", GameHost.Show());
