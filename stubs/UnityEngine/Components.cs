@@ -2,7 +2,6 @@
 // screen, player prefs, camera, audio (silent), sprites, colliders with the trigger physics, and the
 // legacy Animation and the Animator.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -300,7 +299,7 @@ namespace UnityEngine
     /// state, "Base Layer.Idle".</summary>
     public sealed class Animator : Behaviour
     {
-        readonly Dictionary<string, object> _Params = new Dictionary<string, object>();
+        readonly Dictionary<string, bool> _Params = new Dictionary<string, bool>();
         const string _State = "Base Layer.Idle";
         public readonly List<string> triggers = new List<string>();
 
@@ -314,10 +313,9 @@ namespace UnityEngine
             }
         }
         public void SetBool(string name, bool value) { _Params[name] = value; }
-        public bool GetBool(string name) { return _Params.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetTrigger(string name) { triggers.Add(name); }
         /// <summary>The bools that are on, for the host's show command.</summary>
-        public IEnumerable<string> boolsOn { get { return _Params.Where(p => p.Value is bool b && b).Select(p => p.Key); } }
+        public IEnumerable<string> boolsOn { get { return _Params.Where(p => p.Value).Select(p => p.Key); } }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { fullPathHash = StringToHash(_State) };
