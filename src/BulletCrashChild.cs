@@ -1,7 +1,7 @@
 /*
  * Handles hits for a child collider of a bullet: a living enemy or boss takes the parent
  * DtoBullet's damage, and when _IsLightningChain is on, a chain spell is spawned at the hit point
- * and given the struck enemy. Any exception raised in the handler is swallowed.
+ * and given the struck enemy. Any exception raised in the handler is logged.
  */
 using System;
 using UnityEngine;
@@ -60,9 +60,9 @@ public class BulletCrashChild : MonoBehaviour {
 				}
 			}
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
-			
+			Debug.Log(ex.ToString());
 		}
 	}
 	#endregion

@@ -98,7 +98,7 @@ public class CharSorceressMN : PlayerBase
         }
         else if(_AS == ActionState.MODE_CHANGE)
         {
-            if (_Anim.IsPlaying(ANIM_DEFAULT_SKY) || _Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+            if (_Anim.IsPlaying(_IsModeGround ? ANIM_DEFAULT_GROUND : ANIM_DEFAULT_SKY))
             {
                 AnimStateIdle();
             }
@@ -242,6 +242,10 @@ public class CharSorceressMN : PlayerBase
         if(_IsModeGround && _Anim.IsPlaying(ANIM_DEFAULT_GROUND) == false)
         {
             AnimPlaying(ANIM_DEFAULT_GROUND);
+        }
+        else if(!_IsModeGround && _Anim.IsPlaying(ANIM_DEFAULT_SKY) == false)
+        {
+            AnimPlaying(ANIM_DEFAULT_SKY);
         }
 
         _AS = ActionState.IDLE;
@@ -510,6 +514,7 @@ public class CharSorceressMN : PlayerBase
     {
         ManagerGame.instance.AudioPlayOneShot(ManagerGame.instance._ArrSound[3]);
 
+        _AS = ActionState.ATTACK;
         _FireDelay = _MaxFireDelay;
         if (_IsModeGround)
         {
@@ -614,6 +619,7 @@ public class CharSorceressMN : PlayerBase
         ManagerPlay.instance._IsFeverMode = true;
 
         ManagerGame.instance.AudioPlayOneShot(ManagerGame.instance._ArrSound[3]);
+        AnimStateIdle();
         AnimChangeSkyMode();
         SkillAllTarget();
         Invoke("AnimChangeGroundMode", 10f);

@@ -26,7 +26,7 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 	private Animator _Anim;
 	private NavMeshAgent _Agent;
 	/// <summary>
-	/// Read once in Start from layer 0; Update compares its hash with the Idle state hash.
+	/// Read from layer 0 at the start of every Update, which compares its hash with the Idle state hash.
 	/// </summary>
 	private AnimatorStateInfo _AnimBaseState;
 	#region [ - Animation state hash code - ]
@@ -42,7 +42,8 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 	public GameObject _Target;
 	private GameObject _TargetCastle;
 	/// <summary>
-	/// Filled by OnTriggerEnter and emptied only when FindAllienceCheck picks a target from it.
+	/// Filled by OnTriggerEnter, pruned by OnTriggerExit and emptied when FindAllienceCheck picks a
+	/// target from it.
 	/// </summary>
 	private System.Collections.Generic.List<GameObject> _LstFindAllience; // Boss Enemy attack 1순위로 유저 유닛 
 
@@ -108,6 +109,7 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 			}
 			
 			// Animation play 중 ATTACK, HIT, DIE의 state의 animation play가 끝나면 IDLE로 되돌림
+			_AnimBaseState = _Anim.GetCurrentAnimatorStateInfo( 0 );
 			if (_EnemyBase._ES != EnemyBase.EnemyState.IDLE && _AnimBaseState.fullPathHash == AnimState_Idle) {
 				ActionIdle();
 			}
@@ -179,9 +181,9 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 		// Attack Target이 없을 경우 Castle을 attack target으로 지정
 		if (_Target == null) {
 			// Runs after the block above in the same frame, so a target cleared by OnTriggerExit
-			// or destroyed is replaced at once, with the castle stopping distance.
+			// or destroyed is replaced at once by the default target, with its stopping distance.
 			_Target = _TargetCastle;
-			_Agent.stoppingDistance = _EnemyBase._StopDistanceCastle; // stopDistance를 고친다 유저유닛을 향해 공격할 때는 1.5f로 성을 공격할 때는 3f로
+			_Agent.stoppingDistance = _TargetCastle != null && _TargetCastle.CompareTag("Player") ? _EnemyBase._StopDistanceAllience : _EnemyBase._StopDistanceCastle; // stopDistance를 고친다 유저유닛을 향해 공격할 때는 1.5f로 성을 공격할 때는 3f로
 		}
 	}
 	#endregion
@@ -331,6 +333,7 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 			float minValue = 999f;
 			// 현재 Enemy 와 lists 중 가장 가까운 것을 고른다
 			for (int i = 0; i < maxList; i++) {
+				if (_LstFindAllience[i] == null) continue; // destroyed since it entered
 				float d = Vector3.Distance(transform.position, _LstFindAllience[i].transform.position);
 				if (minValue > d) {
 					minValue = d; // min number save
@@ -353,7 +356,7 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 	private void OnTriggerEnter(Collider other) {
 		if (other.CompareTag("Player") || other.CompareTag("T_ALLIENCE")) {
 			_NowFindAllienceDelayTime = 0;
-			// No duplicate check: a unit that re-enters before a pick is listed twice.
+			// No duplicate check: a unit leaves the list when it leaves the trigger.
 			_LstFindAllience.Add(other.gameObject);
 
 			if (_EnemyBase._IsEvzone) { // 이벤트 모드
@@ -370,9 +373,10 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 	/// <param name="other"></param>
 	private void OnTriggerExit(Collider other) {
 		if (other.CompareTag("Player") || other.CompareTag("T_ALLIENCE")) {
-			// Tags are compared, not objects: any leaving collider with the current target's tag
-			// clears it, even if it belongs to another unit.
-			if (_Target != null && _Target.CompareTag(other.tag)) {
+			// A unit that leaves is no longer a candidate, and the target is cleared only when it is
+			// the unit that left.
+			_LstFindAllience.Remove(other.gameObject);
+			if (_Target != null && _Target == other.gameObject) {
 				_Target = null;
 			}
 		}

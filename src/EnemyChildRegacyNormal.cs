@@ -29,7 +29,7 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 	private GameObject _TargetCastle;
 	public GameObject _Target;
 	/// <summary>
-	/// Candidates added by OnTriggerEnter and cleared only after one is chosen.
+	/// Candidates added by OnTriggerEnter, removed by OnTriggerExit and cleared after one is chosen.
 	/// </summary>
 	private System.Collections.Generic.List<GameObject> _LstFindAllience; // Boss Enemy attack 1순위로 유저 유닛 
 
@@ -189,9 +189,9 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 		// Attack Target이 없을 경우 Castle을 attack target으로 지정
 		if (_Target == null) {
 			// A cleared or destroyed target is replaced by the default target in the same frame,
-			// with the castle stopping distance.
+			// with that target's stopping distance.
 			_Target = _TargetCastle;
-			_Agent.stoppingDistance = _EnemyBase._StopDistanceCastle; // stopDistance를 고친다 유저유닛을 향해 공격할 때는 1.5f로 성을 공격할 때는 3f로
+			_Agent.stoppingDistance = _TargetCastle != null && _TargetCastle.CompareTag("Player") ? _EnemyBase._StopDistanceAllience : _EnemyBase._StopDistanceCastle; // stopDistance를 고친다 유저유닛을 향해 공격할 때는 1.5f로 성을 공격할 때는 3f로
 		}
 	}
 	#endregion
@@ -345,6 +345,7 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 			float minValue = 999f;
 			// 현재 Enemy 와 lists 중 가장 가까운 것을 고른다
 			for (int i = 0; i < maxList; i++) {
+				if (_LstFindAllience[i] == null) continue; // destroyed since it entered
 				float d = Vector3.Distance(transform.position, _LstFindAllience[i].transform.position);
 				if (minValue > d) {
 					minValue = d; // min number save
@@ -382,8 +383,9 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 	/// <param name="other"></param>
 	private void OnTriggerExit(Collider other) {
 		if (other.CompareTag("Player") || other.CompareTag("T_ALLIENCE")) {
-			// Matches by tag, so any leaving collider with the target's tag clears the target.
-			if (_Target != null && _Target.CompareTag(other.tag)) {
+			// The leaving unit is no longer a candidate, and clears the target only if it is the target.
+			_LstFindAllience.Remove(other.gameObject);
+			if (_Target != null && _Target == other.gameObject) {
 				_Target = null;
 			}
 		}

@@ -158,7 +158,7 @@ public class EnemyGenerate2 : MonoBehaviour
         objBody.GetComponent<EnemyBase>()._IsStayState = true;
 
         Quaternion quaternion = objBody.transform.rotation;
-        quaternion.y = 200;
+        quaternion = Quaternion.Euler(0f, 200f, 0f);
         objBody.transform.rotation = quaternion;
 
         objBody.tag = ManagerPlay.TAG_NAME_EMPTY;
@@ -197,7 +197,7 @@ public class EnemyGenerate2 : MonoBehaviour
             ManagerScenePlayNormal.instance._BossInfo = enemyInfo;
 
             ManagerScenePlayNormal.instance._UI.ShowBossInfo();
-            ManagerScenePlayNormal.instance._UI.UiUpdateBossName(enemyInfo._EnemyNo);
+            ManagerScenePlayNormal.instance._UI.UiUpdateBossName(ScriptLocalization.Get("MONSTER/" + enemyInfo._EnemyNo));
             objBody.transform.SetParent(_GroupEnemey.transform);
         }
     }

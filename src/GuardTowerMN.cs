@@ -97,11 +97,11 @@ public class GuardTowerMN : MonoBehaviour {
 	IEnumerator LoopTargetAttack()
 	{
 		float _DelayTime = 0.1f;
-		// The loop runs until the target reference becomes null. Time is added in 0.1 second
+		// The loop runs until the target is gone or dead. Time is added in 0.1 second
 		// steps, so with the default 0.5 second delay a shot fires about every half second. The
 		// timer also grows when the game is not playing, so the first check after play resumes can
 		// fire at once.
-		while(_EnemyTarget != null)
+		while(_EnemyTarget != null && _EnemyTarget._ES != EnemyBase.EnemyState.DIE)
 		{
 			// 공격 Delay
 			_AttackDelayTimeNow += _DelayTime;

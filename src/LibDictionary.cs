@@ -265,7 +265,7 @@ public class LibDictionary : MonoBehaviour
         enemy._MaxHP = (long)(GetMonsterMaxHp(enemy._EnemyLv) * _MONSTER_BOSS_HP_INCREASE_RATE);
         enemy._HP = enemy._MaxHP;
         enemy._ATK = (long)(GetMonsterMaxAtk(enemy._EnemyLv) * _MONSTER_BOSS_ATK_INCREASE_RATE);
-        enemy._EnemyExp = (ulong)((float)GetMonsterMaxExp(enemy._EnemyLv) * _MONSTER_BOSS_EXP_INCREASE_RATE);
+        enemy._EnemyExp = GetMonsterBossMaxExp(enemy._EnemyLv);
         enemy._EnemyGold = (long)(GetMonsterMaxGold(enemy._EnemyLv) * _MONSTER_BOSS_GOLD_INCREASE_RATE);
     }
 
@@ -292,7 +292,7 @@ public class LibDictionary : MonoBehaviour
         result = _MONSTER_EXP_START + (ulong)((lv - 1) * _MONSTER_EXP_INCREASE_RATE);
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result += (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }
@@ -304,7 +304,7 @@ public class LibDictionary : MonoBehaviour
         result = _MONSTER_GOLD_START + (long)((lv - 1) * _MONSTER_GOLD_INCREASE_RATE);
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result += (long)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (long)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }
@@ -330,7 +330,7 @@ public class LibDictionary : MonoBehaviour
         }
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result += (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }
@@ -352,7 +352,7 @@ public class LibDictionary : MonoBehaviour
         }
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result += (long)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (long)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }
@@ -361,7 +361,7 @@ public class LibDictionary : MonoBehaviour
     public long GetGuardTowerMaxAtk(int lv)
     {
         long result = 0;
-        result = _GUARD_TOWER_ATK_START + (long)((lv - 1) * _GUARD_TOWER_ATK_INCREASE_RATE);
+        result = _GUARD_TOWER_ATK_START + (long)((lv - 1) * _GUARD_TOWER_ATK_START * _GUARD_TOWER_ATK_INCREASE_RATE);
         return result;
     }
 
@@ -377,7 +377,7 @@ public class LibDictionary : MonoBehaviour
     public long GetHeroHpPotionMaxHp(int lv)
     {
         long result = 0;
-        result = _HERO_HP_POTION_HP_START + (long)((lv - 1) * _HERO_HP_POTION_HP_INCEASE_RATE);
+        result = _HERO_HP_POTION_HP_START + (long)((lv - 1) * _HERO_HP_POTION_HP_START * _HERO_HP_POTION_HP_INCEASE_RATE);
         return result;
     }
 
@@ -403,7 +403,7 @@ public class LibDictionary : MonoBehaviour
     public long GetCastleHpMaxHp(int lv)
     {
         long result = 0;
-        result = _CASTLE_HP_START + (long)((lv - 1) * _CASTLE_HP_INCREASE_RATE);
+        result = _CASTLE_HP_START + (long)((lv - 1) * _CASTLE_HP_START * _CASTLE_HP_INCREASE_RATE);
         return result;
     }
 

@@ -16,5 +16,20 @@ public class LibSkill : UnityEngine.MonoBehaviour {
         for (int i = 0; i < _ArrSkill_02.Length; i++) {
             _DicSkillInfo.Add(_ArrSkill_02[i]._SkillNo, _ArrSkill_02[i]);
         }
+        for (int i = 0; i < _ArrSkill_03.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_03[i]._SkillNo, _ArrSkill_03[i]);
+        }
+        for (int i = 0; i < _ArrSkill_04.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_04[i]._SkillNo, _ArrSkill_04[i]);
+        }
+        for (int i = 0; i < _ArrSkill_05.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_05[i]._SkillNo, _ArrSkill_05[i]);
+        }
+        for (int i = 0; i < _ArrSkill_06.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_06[i]._SkillNo, _ArrSkill_06[i]);
+        }
+        for (int i = 0; i < _ArrSkill_07.Length; i++) {
+            _DicSkillInfo.Add(_ArrSkill_07[i]._SkillNo, _ArrSkill_07[i]);
+        }
     }
 }

@@ -77,11 +77,10 @@ public class ManagerGame : MonoBehaviour
 
 			SetGold(_StartGold);
             SetRuby(_StartRuby);
+
+            SetSkillAreaSkillNo(SKILL_AREA_01, "SKILL_01_06");
+            SetSkillAreaSkillNo(SKILL_AREA_02, "SKILL_02_01");
 		}
-
-
-        SetSkillAreaSkillNo(SKILL_AREA_01, "SKILL_01_06");
-        SetSkillAreaSkillNo(SKILL_AREA_02, "SKILL_02_01");
 	}
 
     void TestInit()

@@ -52,11 +52,23 @@ public class ManagerGpgsScript : MonoBehaviour
 		if(result.IsSuccess)
 		{
 			ManagerGame.instance._IsGPGsLoginSuccess = true;
+
+			// 로그인 전에 누른 버튼의 화면을 연다
+			if (_ReqLogin == "MISSION")
+				GooglePlayManager.Instance.ShowAchievementsUI();
+			else if (_ReqLogin == "RANK")
+				GooglePlayManager.Instance.ShowLeaderBoardsUI();
+			_ReqLogin = string.Empty;
 		}
 		else
 		{
 			ManagerGame.instance._IsGPGsLoginSuccess = false;
 		}
+	}
+
+	void OnDestroy()
+	{
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 	}
 
 	/* <!!> MISSION <!!> */

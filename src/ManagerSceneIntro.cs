@@ -11,6 +11,7 @@ public class ManagerSceneIntro : MonoBehaviour
 
 	public void OnBtnMoveMain()
 	{
+		CancelInvoke("CoroutineStart");
 		Invoke("CoroutineStart", 0.0f);
 	}
 

@@ -119,7 +119,7 @@ public class PopupTalkStory : MonoBehaviour
 				int _boss_lvl = ManagerPlay.instance._LibEnemy._DicEnemyBoss[_boss_no].GetComponent<DtoEnemy>()._EnemyLv;
 				int _idx_tb = 0;
 
-                if (_hero_lvl < _boss_lvl && _hero_lvl + 5 > _boss_lvl) // 일치
+                if (_hero_lvl < _boss_lvl && _hero_lvl + 5 >= _boss_lvl) // 일치
                 {
                     _idx_tb = 1;
                 }

@@ -121,7 +121,7 @@ public class TestCharSorceressMN : MonoBehaviour
         }
         else if (_AS == ActionState.MODE_CHANGE)
         {
-            if (_Anim.IsPlaying(ANIM_DEFAULT_SKY) || _Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+            if (_Anim.IsPlaying(_IsModeGround ? ANIM_DEFAULT_GROUND : ANIM_DEFAULT_SKY))
             {
                 AnimStateIdle();
             }
@@ -214,6 +214,10 @@ public class TestCharSorceressMN : MonoBehaviour
         {
             AnimPlaying(ANIM_DEFAULT_GROUND);
         }
+        else if (!_IsModeGround && !_Anim.IsPlaying(ANIM_DEFAULT_SKY))
+        {
+            AnimPlaying(ANIM_DEFAULT_SKY);
+        }
 
         _AS = ActionState.IDLE;
         _NowPlayClipName = string.Empty;
@@ -259,7 +263,7 @@ public class TestCharSorceressMN : MonoBehaviour
         if (!_IsModeGround)
             return;
 
-        if (_AS == ActionState.HIT)
+        if (_AS == ActionState.HIT || _AS == ActionState.DEATH)
             return;
 
         if (_AS == ActionState.ATTACK && !_Anim.IsPlaying("attack 6") && !_Anim.IsPlaying("attack 1"))
@@ -325,7 +329,7 @@ public class TestCharSorceressMN : MonoBehaviour
 
     void AnimHit(int type)
     {
-        if (_AS == ActionState.HIT)
+        if (_AS == ActionState.HIT || _AS == ActionState.DEATH)
             return;
 
         _AS = ActionState.HIT;

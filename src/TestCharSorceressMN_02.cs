@@ -226,7 +226,7 @@ public class TestCharSorceressMN_02 : MonoBehaviour
         }
         else if (_AS == ActionState.MODE_CHANGE)
         {
-            if (_Anim.IsPlaying(ANIM_DEFAULT_SKY) || _Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+            if (_Anim.IsPlaying(_IsModeGround ? ANIM_DEFAULT_GROUND : ANIM_DEFAULT_SKY))
             {
                 AnimStateIdle();
             }
@@ -319,6 +319,10 @@ public class TestCharSorceressMN_02 : MonoBehaviour
         {
             AnimPlaying(ANIM_DEFAULT_GROUND);
         }
+        else if (!_IsModeGround && !_Anim.IsPlaying(ANIM_DEFAULT_SKY))
+        {
+            AnimPlaying(ANIM_DEFAULT_SKY);
+        }
 
         _AS = ActionState.IDLE;
         _NowPlayClipName = string.Empty;
@@ -364,7 +368,7 @@ public class TestCharSorceressMN_02 : MonoBehaviour
         if (!_IsModeGround)
             return;
 
-        if (_AS == ActionState.HIT)
+        if (_AS == ActionState.HIT || _AS == ActionState.DEATH)
             return;
 
         if (_AS == ActionState.ATTACK && !_Anim.IsPlaying("attack 6") && !_Anim.IsPlaying("attack 1"))
@@ -430,7 +434,7 @@ public class TestCharSorceressMN_02 : MonoBehaviour
 
     void AnimHit(int type)
     {
-        if (_AS == ActionState.HIT)
+        if (_AS == ActionState.HIT || _AS == ActionState.DEATH)
             return;
 
         _AS = ActionState.HIT;

@@ -3,8 +3,8 @@
  * The public On methods are the entry points: each checks the current ActionState and the ground
  * or sky mode, sets the new state and crossfades to a clip, mostly with the mode's default loop
  * queued after it. Update returns the state to IDLE when an attack clip ends, when a mode change
- * reaches its default loop or when a hit reaches the ground idle clip. Changing mode also uses
- * DOTween to move the height between 0 and 1 over one second.
+ * reaches the new mode's default loop or when a hit reaches the mode's default loop. Changing mode
+ * also uses DOTween to move the height between 0 and 1 over one second.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -71,16 +71,16 @@ public class TestDragonControl : MonoBehaviour {
 		}
 		else if( _AS == ActionState.MODE_CHANGE)
         {
-			// A mode change counts as finished once either default loop is playing, that is, once
-			// the queued clip has started.
-			if (_Anim.IsPlaying(ANIM_DEFAULT_SKY) || _Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+			// A mode change counts as finished once the new mode's default loop is playing, that is,
+			// once the queued clip has started.
+			if (_Anim.IsPlaying(_IsModeGround ? ANIM_DEFAULT_GROUND : ANIM_DEFAULT_SKY))
 			{
 				AnimStateIdle();
 			}
 		}
 		else if (_AS == ActionState.HIT)
 		{
-			if (_Anim.IsPlaying(ANIM_DEFAULT_GROUND))
+			if (_Anim.IsPlaying(_IsModeGround ? ANIM_DEFAULT_GROUND : ANIM_DEFAULT_SKY))
 				AnimStateIdle();
 		}
 	}
@@ -178,8 +178,8 @@ public class TestDragonControl : MonoBehaviour {
 
 	private void AnimChangeSkyMode()
 	{
-		// Taking off is refused when the dragon is already in the sky or is in the HIT state.
-		if( _IsModeGround == false  || _AS == ActionState.HIT)
+		// Taking off is refused when the dragon is already in the sky or is in the HIT or DEATH state.
+		if( _IsModeGround == false  || _AS == ActionState.HIT || _AS == ActionState.DEATH)
 			return;
 
 		var tmpPos = this.transform.position;
@@ -241,13 +241,18 @@ public class TestDragonControl : MonoBehaviour {
 	/// <param name="type">int type</param>
 	private void AnimHit(int type)
 	{
-		if( _AS == ActionState.HIT)
+		if( _AS == ActionState.HIT || _AS == ActionState.DEATH)
 			return;
 
 		_AS = ActionState.HIT;
 
-		// Type 1 picks the first ground hit clip, and any other value picks the second.
-		if (type == 1)
+		// In the sky the fly hit clip plays; on the ground type 1 picks the first ground hit clip,
+		// and any other value picks the second.
+		if (_IsModeGround == false)
+		{
+			AnimPlaying(ANIM_HIT_FLY[0], ANIM_DEFAULT_SKY);
+		}
+		else if (type == 1)
 		{
 			AnimPlaying(ANIM_HIT_GROUND[0], ANIM_DEFAULT_GROUND);
 		}

@@ -50,6 +50,7 @@ public class TestEnemyMN_02 : MonoBehaviour
     private void Update()
     {
         // 애니메이션 리셋기능
+        _AnimBaseState = _Anim.GetCurrentAnimatorStateInfo(0);
         if (_ES != EnemyState.IDLE && _AnimBaseState.fullPathHash == AnimState_Idle)
         {
             EnemyIdle();

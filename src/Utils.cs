@@ -27,12 +27,12 @@ public class Utils : MonoBehaviour
 	/// <param name="value">Value.</param>
 	public static string GetDisplayNumberComma(long value)
 	{
-		return string.Format("{0:#,###}", value);
+		return string.Format("{0:#,##0}", value);
 	}
 
 	public static string GetDisplayNumberComma(ulong value)
 	{
-		return string.Format("{0:#,###}", value);
+		return string.Format("{0:#,##0}", value);
 	}
 
 	public static string GetDisplayNumberPercent(float value)

@@ -56,6 +56,7 @@ public static partial class Scenes
         libSkill._ArrSkill_01 = new[] { Skill("SKILL_01_06", libSkill.transform, Bolt("DeathCoil", 10f, 0.5f, true, 2f, 8f)) };
         GameObject breath = Bolt("FireBreath", 8f, 1.2f, false, 1.2f, 0f);
         libSkill._ArrSkill_02 = Array.ConvertAll(ManagerGame._ARR_SKILL_NO_FIRE_BREATH, n => Skill(n, libSkill.transform, breath));
+        libSkill._ArrSkill_03 = libSkill._ArrSkill_04 = libSkill._ArrSkill_05 = libSkill._ArrSkill_06 = libSkill._ArrSkill_07 = new DtoSkill[0]; // empty, as the engine reads an empty list
         LibAutoPlay auto = Build.Add<LibAutoPlay>("LibAutoPlay", libs);
         auto._ARR_POS = new GameObject[5];
         for (int i = 0; i < 5; i++) auto._ARR_POS[i] = At(Build.Obj("POS_" + (i + 1), auto.transform), -6f + 3f * i, -4f + (i % 2) * 4f);

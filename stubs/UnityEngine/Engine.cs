@@ -253,6 +253,7 @@ namespace UnityEngine
         {
             _Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = time });
         }
+        internal static void CancelInvoke(MonoBehaviour mb, string method) { _Invokes.RemoveAll(e => e.Target == mb && e.Method == method); }
         #endregion
 
         #region coroutines

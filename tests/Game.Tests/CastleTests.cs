@@ -152,7 +152,7 @@ public class CastleTests
         StartPlay(g => g.SetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_TOWER, 5));
         Assert.True(WaitFor(() => GameObject.Find("TowerBolt(Clone)") != null, 10f));
         GameObject bolt = GameObject.Find("TowerBolt(Clone)");
-        Assert.Equal(12, bolt.GetComponent<DtoBullet>()._Damage);
+        Assert.Equal(30, bolt.GetComponent<DtoBullet>()._Damage);
         Assert.True(WaitFor(() => G.GetNowWaveKillCount() > 0, 5f));
         Play.NoErrors();
     }
@@ -206,7 +206,7 @@ public class CastleTests
         Assert.Contains("TxtMonsterName: Bone Colossus", show);
         Assert.Contains("TxtGold: 1,000", show);
         Assert.Contains("TxtRuby: 5", show);
-        Assert.Contains("TxtExp: 6", show);
+        Assert.Contains("TxtExp: 390", show);
         GameHost.Run("release BtnA");
         long gold = G.GetGold();
         int ruby = G.GetRuby();
@@ -322,7 +322,7 @@ public class CastleTests
         GameHost.Wait(0.1f);
         Assert.Equal(new long[] { 32, 12, 22, 101 }, new[] { orc._HP, orc._ATK, (long)orc._EnemyExp, orc._EnemyGold });
         Assert.Equal(new long[] { 150, 400, 2000 }, new[] { rune._HP, (long)rune._EnemyExp, rune._EnemyGold });
-        Assert.Equal(new long[] { 350, 75, 7, 1020 }, new[] { boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
+        Assert.Equal(new long[] { 350, 75, 356626, 1020 }, new[] { boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
     }
 
     [Fact]

@@ -19,21 +19,22 @@ public class PopupTests
     [Fact]
     public void ShopUpgradesForGoldAndRubyUntilFull()
     {
-        CastleTests.StartPlay(g => g.SetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_SKILL_LIGHTNING_STORM, 6));
+        CastleTests.StartPlay(g => { g.SetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_SKILL_LIGHTNING_STORM, 6); g.SetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_POTION_HP, 2); });
         CastleMN castle = ManagerScenePlayNormal.instance._Castle;
         castle._CastleInfo._NowHP = 100;
         Run("tap BtnPopupShop");
         Assert.Contains("TxtItemBuff: 1 Lv | Castle HP + 3,000\nTxtItemNextLevelByUp: 2 Lv next\n[BtnBuy]\nTxtUpgradeCost: 20,000", GameHost.Show());
+        Assert.Contains("TxtItemBuff: 2 Lv | Potion heals 140", GameHost.Show());
         Run("tap UP_ITEM_CASTLE/BtnBuy");
         Assert.Equal(5000, G.GetGold());
         Assert.Equal(2, G.GetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_CASTLE));
-        Assert.Equal(3000, castle._CastleInfo._NowHP);
-        Assert.Contains("TxtItemBuff: 2 Lv | Castle HP + 3,000\nTxtItemNextLevelByUp: 3 Lv next\n[BtnBuy]\nTxtUpgradeCost: 26,000", GameHost.Show());
+        Assert.Equal(4200, castle._CastleInfo._NowHP);
+        Assert.Contains("TxtItemBuff: 2 Lv | Castle HP + 4,200\nTxtItemNextLevelByUp: 3 Lv next\n[BtnBuy]\nTxtUpgradeCost: 26,000", GameHost.Show());
 
         Run("tap UP_ITEM_TOWER/BtnBuy", "tap UP_ITEM_POTION_HP/BtnBuy");
         Assert.Equal(0, G.GetGold());
         Assert.Equal(2, G.GetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_TOWER));
-        Assert.Equal(1, G.GetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_POTION_HP));
+        Assert.Equal(2, G.GetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_POTION_HP));
         Assert.Contains("TxtMsg: Not enough gold.", GameHost.Show());
         Run("tap BtnOk", "tap UP_ITEM_SKILL_LIGHTNING_STORM/BtnBuy");
         Assert.Contains("TxtMsg: Not enough ruby.", GameHost.Show());
