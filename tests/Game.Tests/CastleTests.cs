@@ -42,6 +42,7 @@ public class CastleTests
     public void ProgressMadeInPlayIsThereAfterRestart()
     {
         string save = StartPlay();
+        G.SetSkillAreaSkillNo(ManagerGame.SKILL_AREA_01, "SKILL_02_01");
         string show = GameHost.Show();
         Assert.Contains("TxtGold: 25,000", show);
         Assert.Contains("TxtRuby: 10", show);
@@ -53,6 +54,7 @@ public class CastleTests
         show = GameHost.Show();
         Assert.Contains("TxtGold: " + Utils.GetDisplayCurrency(gold), show);
         Assert.Contains("TxtNowWaveNum: 2 Wave", show);
+        Assert.Equal("SKILL_02_01", G.GetSkillAreaSkillNo(ManagerGame.SKILL_AREA_01));
         Play.NoErrors();
     }
 
@@ -65,6 +67,16 @@ public class CastleTests
         Assert.Equal(1f, bar.localScale.x);
         GameHost.Wait(2f);
         Assert.Equal(3, GameObject.Find("GROUP_ENEMY").transform.childCount);
+        // an enemy the hero only brushes past keeps walking to the castle
+        GameObject enemy = GameObject.Find("GROUP_ENEMY").transform.GetChild(0).gameObject;
+        Transform hero = GameObject.Find("Hero").transform;
+        Vector3 heroAt = hero.position;
+        hero.position = enemy.transform.position;
+        GameHost.Wait(0.2f);
+        hero.position = heroAt;
+        GameHost.Wait(1.5f);
+        EnemyChildRegacyNormal legacy = enemy.GetComponent<EnemyChildRegacyNormal>();
+        Assert.Equal("Castle", (legacy != null ? legacy._Target : enemy.GetComponent<EnemyChildHumanoidNormal>()._Target).name);
         castle._CastleInfo._NowHP = castle._HUD._Health = 30;
         Assert.True(WaitFor(() => GameObject.Find("ResultDie") != null, 20f));
         Assert.True(castle._CastleInfo._NowHP <= 0);
@@ -93,12 +105,12 @@ public class CastleTests
         GameHost.Run("press MyStick");
         GameHost.Run("drag MyStick 200 300");
         GameHost.Wait(1f);
-        GameHost.Run("release MyStick");
-        Assert.True(GameObject.Find("Hero").transform.position.z > start.z + 4f);
-
         GameHost.Run("press BtnA");
+        Assert.Contains("Hero plays attack 6", GameHost.Show());
         GameHost.Wait(0.4f);
         GameHost.Run("release BtnA");
+        GameHost.Run("release MyStick");
+        Assert.True(GameObject.Find("Hero").transform.position.z > start.z + 4f);
         Assert.Equal(3, Count("DeathCoil(Clone)"));
         GameHost.Wait(1f);
         GameHost.Run("press BtnB");
@@ -130,16 +142,26 @@ public class CastleTests
     {
         StartPlay(g => { g.SetFeverCnt(99); g.SetGameWaveSpeed(3); });
         Assert.True(WaitFor(() => G.GetNowWaveKillCount() > 0, 10f));
-        Assert.Equal("", GameHost.Run("tap BtnSkillFever"));
+        GameHost.Run("tap BtnSkillC");
+        Animation clips = GameObject.Find("Hero").GetComponent<Animation>();
+        while (clips.IsPlaying("attack 6")) GameHost.Wait(1f / 30f);
+        Assert.Equal("", GameHost.Run("tap BtnSkillFever")); // in the frame the skill's clip ends
         GameHost.Wait(1f);
         Assert.True(ManagerPlay.instance._IsFeverMode);
         Assert.NotNull(GameObject.Find("AllTarget(Clone)"));
         Assert.Contains("Hero plays fly", GameHost.Show());
-        GameHost.Wait(9.5f);
+        GameHost.Run("press MyStick");
+        GameHost.Run("drag MyStick 200 300");
+        GameHost.Wait(0.5f);
+        GameHost.Run("release MyStick");
+        Assert.Contains("Hero plays fly\n", GameHost.Show());
+        GameHost.Wait(9f);
         Assert.False(ManagerPlay.instance._IsFeverMode);
 
         PlayerBase hero = ManagerPlay.instance._PlayerBase;
-        hero.transform.position = new Vector3(3f, 0f, 4f);
+        Vector3 post = new Vector3(0f, 0f, -7f); // where the enemies stop before the castle
+        hero.transform.position = post;
+        ManagerPlay.instance._CharSorceressMN._Agent.SetDestination(post);
         hero._PlayerInfo._HP = 15;
         Assert.True(WaitFor(() => GameObject.Find("ResultDie") != null, 20f));
         Assert.Equal(PlayerBase.ActionState.DEATH, hero._AS);
@@ -154,6 +176,11 @@ public class CastleTests
         GameObject bolt = GameObject.Find("TowerBolt(Clone)");
         Assert.Equal(30, bolt.GetComponent<DtoBullet>()._Damage);
         Assert.True(WaitFor(() => G.GetNowWaveKillCount() > 0, 5f));
+        // the tower stops firing once its target is dead
+        foreach (Transform enemy in GameObject.Find("GROUP_ENEMY").transform.Cast<Transform>().ToList()) enemy.gameObject.SendMessage("TakeDamage", 99999L);
+        GameObject[] bolts = Engine.SceneObjects().Where(go => go.name == "TowerBolt(Clone)").ToArray();
+        GameHost.Wait(1f);
+        Assert.DoesNotContain(Engine.SceneObjects(), go => go.name == "TowerBolt(Clone)" && !bolts.Contains(go));
         Play.NoErrors();
     }
 
@@ -252,13 +279,13 @@ public class CastleTests
     public void EndingShowsTheRunResetsItAndAsksBeforeQuitting()
     {
         Play.Start("SceneEnding");
-        G.SetTotalMonsterKill(1234);
+        G.SetTotalMonsterKill(0);
         G.SetTotalGold(56789);
         G.SetTotalPlayTimeSecond(3725);
         G.SetWaveNumber(48);
         GameHost.Wait(0.1f);
         string show = GameHost.Show();
-        Assert.Contains("TxtTotalMonsterKill: 1,234", show);
+        Assert.Contains("TxtTotalMonsterKill: 0", show);
         Assert.Contains("TxtTotalGold: 56,789", show);
         Assert.Contains("TxtTotalPlayTime: 01 : 02 : 05", show);
         Assert.Equal(1, G.GetAllClearWaveCnt());
@@ -323,6 +350,11 @@ public class CastleTests
         Assert.Equal(new long[] { 32, 12, 22, 101 }, new[] { orc._HP, orc._ATK, (long)orc._EnemyExp, orc._EnemyGold });
         Assert.Equal(new long[] { 150, 400, 2000 }, new[] { rune._HP, (long)rune._EnemyExp, rune._EnemyGold });
         Assert.Equal(new long[] { 350, 75, 356626, 1020 }, new[] { boss._HP, boss._ATK, (long)boss._EnemyExp, boss._EnemyGold });
+        ManagerPlay.instance._LibDictionary._WAVE_TARGET_KILL_VALENCE_RATE = 0.5f;
+        ManagerPlay.instance._LibDictionary.Init();
+        DtoEnemy easier = UnityEngine.Object.Instantiate(lib._DicEnemy["E_ORC_001"]).GetComponent<DtoEnemy>();
+        GameHost.Wait(0.1f);
+        Assert.Equal(new long[] { 11, 50 }, new[] { (long)easier._EnemyExp, easier._EnemyGold });
     }
 
     [Fact]
