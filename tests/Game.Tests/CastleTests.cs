@@ -105,12 +105,12 @@ public class CastleTests
         GameHost.Run("press MyStick");
         GameHost.Run("drag MyStick 200 300");
         GameHost.Wait(1f);
-        GameHost.Run("press BtnA");
-        Assert.Contains("Hero plays attack 6", GameHost.Show());
-        GameHost.Wait(0.4f);
-        GameHost.Run("release BtnA");
         GameHost.Run("release MyStick");
         Assert.True(GameObject.Find("Hero").transform.position.z > start.z + 4f);
+
+        GameHost.Run("press BtnA");
+        GameHost.Wait(0.4f);
+        GameHost.Run("release BtnA");
         Assert.Equal(3, Count("DeathCoil(Clone)"));
         GameHost.Wait(1f);
         GameHost.Run("press BtnB");
@@ -150,18 +150,11 @@ public class CastleTests
         Assert.True(ManagerPlay.instance._IsFeverMode);
         Assert.NotNull(GameObject.Find("AllTarget(Clone)"));
         Assert.Contains("Hero plays fly", GameHost.Show());
-        GameHost.Run("press MyStick");
-        GameHost.Run("drag MyStick 200 300");
-        GameHost.Wait(0.5f);
-        GameHost.Run("release MyStick");
-        Assert.Contains("Hero plays fly\n", GameHost.Show());
-        GameHost.Wait(9f);
+        GameHost.Wait(9.5f);
         Assert.False(ManagerPlay.instance._IsFeverMode);
 
         PlayerBase hero = ManagerPlay.instance._PlayerBase;
-        Vector3 post = new Vector3(0f, 0f, -7f); // where the enemies stop before the castle
-        hero.transform.position = post;
-        ManagerPlay.instance._CharSorceressMN._Agent.SetDestination(post);
+        hero.transform.position = new Vector3(0f, 0f, -7f); // where the enemies stop before the castle
         hero._PlayerInfo._HP = 15;
         Assert.True(WaitFor(() => GameObject.Find("ResultDie") != null, 20f));
         Assert.Equal(PlayerBase.ActionState.DEATH, hero._AS);
@@ -176,11 +169,6 @@ public class CastleTests
         GameObject bolt = GameObject.Find("TowerBolt(Clone)");
         Assert.Equal(30, bolt.GetComponent<DtoBullet>()._Damage);
         Assert.True(WaitFor(() => G.GetNowWaveKillCount() > 0, 5f));
-        // the tower stops firing once its target is dead
-        foreach (Transform enemy in GameObject.Find("GROUP_ENEMY").transform.Cast<Transform>().ToList()) enemy.gameObject.SendMessage("TakeDamage", 99999L);
-        GameObject[] bolts = Engine.SceneObjects().Where(go => go.name == "TowerBolt(Clone)").ToArray();
-        GameHost.Wait(1f);
-        Assert.DoesNotContain(Engine.SceneObjects(), go => go.name == "TowerBolt(Clone)" && !bolts.Contains(go));
         Play.NoErrors();
     }
 

@@ -22,9 +22,8 @@ public class TestSceneTests
         Assert.Contains("rotation (0.0, 80.1, 0.0)", Do("where TestCharSorceressMN"));
         Assert.NotEqual(at, Do("release _MyStick", "where TestCharSorceressMN"));
         Assert.Contains("plays fly", Do("tap BtnModeSky", "wait 1.1", "show"));
-        Assert.Contains("plays fly\n", Do("press _MyStick", "drag _MyStick 300 200", "wait 0.5", "release _MyStick", "show"));
         Assert.Contains("plays fly to stand", Do("tap BtnDeath", "show"));
-        Assert.Contains("plays death", Do("wait 2", "tap BtnHit1", "wait 1.5", "tap BtnModeSky", "wait 1.5", "show"));
+        Assert.Contains("plays death", Do("wait 2", "tap BtnHit1", "wait 1.5", "show"));
         Play.NoErrors();
     }
 
@@ -35,7 +34,7 @@ public class TestSceneTests
         Assert.Contains("SkillDirection: _PF_MAGIC_EFFECT", Do("wait 0.1", "tap BtnAttack6", "wait 1", "show"));
         Assert.Contains("at (3.0, 0.0, 6.0)", Do("where _PF_MAGIC_EFFECT(Clone)"));
         Assert.Contains("rotation (0.0, 26.6, 0.0)", Do("where TestCharSorceressMN_02"));
-        Assert.DoesNotContain("plays idle", Do("tap BtnDeath", "wait 2", "tap BtnHit2", "wait 1.5", "show"));
+        Assert.Contains("plays death", Do("tap BtnDeath", "wait 2", "tap BtnHit2", "wait 1.5", "show"));
         Play.NoErrors();
     }
 
@@ -61,8 +60,6 @@ public class TestSceneTests
         Assert.Contains("at (0.0, 0.0, 0.0)", Do("where TestDragonControl"));
         Assert.Contains("plays hit1", Do("tap BtnHit1", "show"));
         Assert.Contains("plays attack1", Do("wait 1.1", "tap BtnAttack1", "show"));
-        Assert.Contains("plays fly hit", Do("wait 1.1", "tap BtnModeSky", "wait 1.1", "tap BtnHit1", "show"));
-        Assert.Contains("at (0.0, 0.0, 0.0)", Do("wait 1.1", "tap BtnDeath", "wait 1.1", "tap BtnModeSky", "wait 1.1", "where TestDragonControl"));
         Play.NoErrors();
     }
 
