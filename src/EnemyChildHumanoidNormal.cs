@@ -376,7 +376,7 @@ public class EnemyChildHumanoidNormal : MonoBehaviour, IEnemyAcNormal {
 			// A unit that leaves is no longer a candidate, and the target is cleared only when it is
 			// the unit that left.
 			_LstFindAllience.Remove(other.gameObject);
-			if (_Target != null && _Target == other.gameObject) {
+			if (_Target == other.gameObject) {
 				_Target = null;
 			}
 		}

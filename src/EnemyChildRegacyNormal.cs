@@ -385,7 +385,7 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 		if (other.CompareTag("Player") || other.CompareTag("T_ALLIENCE")) {
 			// The leaving unit is no longer a candidate, and clears the target only if it is the target.
 			_LstFindAllience.Remove(other.gameObject);
-			if (_Target != null && _Target == other.gameObject) {
+			if (_Target == other.gameObject) {
 				_Target = null;
 			}
 		}

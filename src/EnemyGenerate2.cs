@@ -157,8 +157,7 @@ public class EnemyGenerate2 : MonoBehaviour
         objBody.transform.SetParent(_GroupEnemey.transform);
         objBody.GetComponent<EnemyBase>()._IsStayState = true;
 
-        Quaternion quaternion = objBody.transform.rotation;
-        quaternion = Quaternion.Euler(0f, 200f, 0f);
+        Quaternion quaternion = Quaternion.Euler(0f, 200f, 0f);
         objBody.transform.rotation = quaternion;
 
         objBody.tag = ManagerPlay.TAG_NAME_EMPTY;
