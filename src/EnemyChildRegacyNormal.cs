@@ -89,13 +89,13 @@ public class EnemyChildRegacyNormal : MonoBehaviour {
 		_LstFindAllience = new System.Collections.Generic.List<GameObject>();
 
 		// Animation key
-		_Anim[ANIM_IDLE].wrapMode = UnityEngine.WrapMode.Loop;
+		_Anim[ANIM_IDLE].wrapMode = WrapMode.Loop;
 		// Idle and run loop; hit, attack and die play once, which is what lets
 		// IsPlaying(ANIM_ATTACK) turn false and end an attack in Update.
-		_Anim[ANIM_RUN].wrapMode = UnityEngine.WrapMode.Loop;
-		_Anim[ANIM_HIT].wrapMode = UnityEngine.WrapMode.Once;
-		_Anim[ANIM_ATTACK].wrapMode = UnityEngine.WrapMode.Once;
-		_Anim[ANIM_DIE].wrapMode = UnityEngine.WrapMode.Once;
+		_Anim[ANIM_RUN].wrapMode = WrapMode.Loop;
+		_Anim[ANIM_HIT].wrapMode = WrapMode.Once;
+		_Anim[ANIM_ATTACK].wrapMode = WrapMode.Once;
+		_Anim[ANIM_DIE].wrapMode = WrapMode.Once;
 
 		Init();
 	}

@@ -4,14 +4,14 @@ using UnityEngine;
 
 public class EnemyGenerate2 : MonoBehaviour
 {
-    [HeaderAttribute("- POS GENERATE -")] public Transform[] _ARR_POS_GENERATE;
+    [Header("- POS GENERATE -")] public Transform[] _ARR_POS_GENERATE;
     public Transform _POS_BOSS;
 
-    [HeaderAttribute("- MONSTER EVZONE -")] public GameObject _ObjLeftEvzone, _ObjRightEvzone;
+    [Header("- MONSTER EVZONE -")] public GameObject _ObjLeftEvzone, _ObjRightEvzone;
 
     private GameObject _GroupEnemey;
 
-    [HeaderAttribute("- ATTRIBUTE -")] public float _MaxEnemyGenRate = 2;
+    [Header("- ATTRIBUTE -")] public float _MaxEnemyGenRate = 2;
     public int _MaxEnemyCnt = 50;
     public int _EvzoneProbability = 20;
 

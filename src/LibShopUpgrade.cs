@@ -1,27 +1,30 @@
-public class LibShopUpgrade : UnityEngine.MonoBehaviour {
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeCastle;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeTower;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeHeroPotion;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeSkillDeathCoil;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeSkillFireBreath;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeSkillLightningShield;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.List<DtoShopItem> _LstUpgradeSkillLightningStorm;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LibShopUpgrade : MonoBehaviour {
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeCastle;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeTower;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeHeroPotion;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeSkillDeathCoil;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeSkillFireBreath;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeSkillLightningShield;
+    [HideInInspector]
+    public List<DtoShopItem> _LstUpgradeSkillLightningStorm;
     private void Start() { }
     public void Init() {
-        _LstUpgradeCastle = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeTower = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeHeroPotion = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeSkillDeathCoil = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeSkillFireBreath = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeSkillLightningShield = new System.Collections.Generic.List<DtoShopItem>();
-        _LstUpgradeSkillLightningStorm = new System.Collections.Generic.List<DtoShopItem>();
+        _LstUpgradeCastle = new List<DtoShopItem>();
+        _LstUpgradeTower = new List<DtoShopItem>();
+        _LstUpgradeHeroPotion = new List<DtoShopItem>();
+        _LstUpgradeSkillDeathCoil = new List<DtoShopItem>();
+        _LstUpgradeSkillFireBreath = new List<DtoShopItem>();
+        _LstUpgradeSkillLightningShield = new List<DtoShopItem>();
+        _LstUpgradeSkillLightningStorm = new List<DtoShopItem>();
 
         var lib = ManagerPlay.instance._LibDictionary;
         for (int lv = 1; lv <= lib._HERO_HP_POTION_MAX_LEVEL; lv++) {
@@ -47,7 +50,7 @@ public class LibShopUpgrade : UnityEngine.MonoBehaviour {
         }
     }
     public DtoShopItem GetItemInfo(string itemNo, int itemStep = 0) {
-        System.Collections.Generic.List<DtoShopItem> itemList = null;
+        List<DtoShopItem> itemList = null;
         if (itemNo.Equals(ManagerGame.UPGRADE_ITEM_CASTLE)) {
             itemList = _LstUpgradeCastle;
         } else if (itemNo.Equals(ManagerGame.UPGRADE_ITEM_TOWER)) {

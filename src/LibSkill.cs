@@ -1,4 +1,7 @@
-public class LibSkill : UnityEngine.MonoBehaviour {
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LibSkill : MonoBehaviour {
     public DtoSkill[] _ArrSkill_01;
     public DtoSkill[] _ArrSkill_02;
     public DtoSkill[] _ArrSkill_03;
@@ -6,10 +9,10 @@ public class LibSkill : UnityEngine.MonoBehaviour {
     public DtoSkill[] _ArrSkill_05;
     public DtoSkill[] _ArrSkill_06;
     public DtoSkill[] _ArrSkill_07;
-    [UnityEngine.HideInInspector]
-    public System.Collections.Generic.Dictionary<string, DtoSkill> _DicSkillInfo;
+    [HideInInspector]
+    public Dictionary<string, DtoSkill> _DicSkillInfo;
     private void Start() {
-        _DicSkillInfo = new System.Collections.Generic.Dictionary<string, DtoSkill>();
+        _DicSkillInfo = new Dictionary<string, DtoSkill>();
         for (int i = 0; i < _ArrSkill_01.Length; i++) {
             _DicSkillInfo.Add(_ArrSkill_01[i]._SkillNo, _ArrSkill_01[i]);
         }

@@ -1,7 +1,9 @@
-public class LibWeapon : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- Icon Weapon -")]
-    public UnityEngine.Sprite[] _ARR_Icon;
-    [UnityEngine.HeaderAttribute("- Attribute -")]
+using UnityEngine;
+
+public class LibWeapon : MonoBehaviour {
+    [Header("- Icon Weapon -")]
+    public Sprite[] _ARR_Icon;
+    [Header("- Attribute -")]
     public int _WP_MAX_CNT = 20;
     public int _WP_MAX_STEP = 5;
     public long _WP_ATK_START = 10L;

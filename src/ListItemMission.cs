@@ -1,9 +1,12 @@
-public class ListItemMission : UnityEngine.MonoBehaviour {
-    public UnityEngine.RectTransform _ImgPos;
-    public UnityEngine.UI.Button _BtnComplete;
-    public UnityEngine.UI.Text _TxtMissionName;
-    public UnityEngine.UI.Text _TxtMissionState;
-    public UnityEngine.UI.Text _TxtBonus;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemMission : MonoBehaviour {
+    public RectTransform _ImgPos;
+    public Button _BtnComplete;
+    public Text _TxtMissionName;
+    public Text _TxtMissionState;
+    public Text _TxtBonus;
     public string _MISSION_NO = string.Empty;
     public void Init(long nowCnt, long maxCnt, int bonus, bool isBonus) {
         _TxtMissionState.text = nowCnt + " / " + maxCnt;
@@ -12,11 +15,11 @@ public class ListItemMission : UnityEngine.MonoBehaviour {
         if (nowCnt >= maxCnt) {
             width = 270;
         }
-        _ImgPos.sizeDelta = new UnityEngine.Vector2(width, _ImgPos.sizeDelta.y);
+        _ImgPos.sizeDelta = new Vector2(width, _ImgPos.sizeDelta.y);
         OnOffBtnComplete(isBonus);
     }
     public void OnOffBtnComplete(bool onOff) {
-        _BtnComplete.GetComponent<UnityEngine.UI.Button>().interactable = onOff;
+        _BtnComplete.interactable = onOff;
     }
     public void OnBtnCompleteClick() {
         ManagerPlay.instance._LibMission.OnMissionCompleBonus(this);

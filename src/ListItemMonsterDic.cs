@@ -1,12 +1,15 @@
-public class ListItemMonsterDic : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Image _ImgPic;
-    public UnityEngine.UI.Text _TxtLv;
-    public UnityEngine.UI.Text _TxtEnemyName;
-    public UnityEngine.UI.Text _TxtHP;
-    public UnityEngine.UI.Text _TxtATK;
-    public UnityEngine.UI.Text _TxtExp;
-    public UnityEngine.UI.Slider _SliderExp;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemMonsterDic : MonoBehaviour {
+    [Header("- UI -")]
+    public Image _ImgPic;
+    public Text _TxtLv;
+    public Text _TxtEnemyName;
+    public Text _TxtHP;
+    public Text _TxtATK;
+    public Text _TxtExp;
+    public Slider _SliderExp;
     private DtoEnemy _EnemyInfo;
     public void Init(DtoEnemy enemyInfo) {
         _EnemyInfo = enemyInfo;

@@ -1,7 +1,10 @@
-public class ListItemMonsterDicGrid : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Image _Pic;
-    public UnityEngine.UI.Text _TxtMonsterName;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemMonsterDicGrid : MonoBehaviour {
+    [Header("- UI -")]
+    public Image _Pic;
+    public Text _TxtMonsterName;
     private DtoEnemy _EnemyInfo;
     public void Init(DtoEnemy enemy) {
         _EnemyInfo = enemy;

@@ -1,9 +1,12 @@
-public class ListItemSkill : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Image _PIC;
-    public UnityEngine.UI.Text _TxtSkillName;
-    public UnityEngine.UI.Text _TxtSkillMemo;
-    public UnityEngine.UI.Button _BtnActive;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemSkill : MonoBehaviour {
+    [Header("- UI -")]
+    public Image _PIC;
+    public Text _TxtSkillName;
+    public Text _TxtSkillMemo;
+    public Button _BtnActive;
     private DtoSkill _SkillInfo;
     public void Init(DtoSkill skillInfo) {
         _SkillInfo = skillInfo;

@@ -1,18 +1,21 @@
-public class ListItemType01 : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Text _TxtItemBuff;
-    public UnityEngine.UI.Text _TxtItemNextLevelByUp;
-    public UnityEngine.UI.Text _TxtUpgradeCost;
-    public UnityEngine.UI.Image _IconCostType;
-    public UnityEngine.UI.Button _BtnBuy;
-    public UnityEngine.UI.Text _TxtFullUp;
-    [UnityEngine.HeaderAttribute("- Cover -")]
-    public UnityEngine.UI.Image _Cover;
-    public UnityEngine.UI.Image _CoverIconCostType;
-    public UnityEngine.UI.Text _CoverTxtUpgradeCost;
-    [UnityEngine.HeaderAttribute("- Icon -")]
-    public UnityEngine.Sprite _IconGold;
-    public UnityEngine.Sprite _IconRuby;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemType01 : MonoBehaviour {
+    [Header("- UI -")]
+    public Text _TxtItemBuff;
+    public Text _TxtItemNextLevelByUp;
+    public Text _TxtUpgradeCost;
+    public Image _IconCostType;
+    public Button _BtnBuy;
+    public Text _TxtFullUp;
+    [Header("- Cover -")]
+    public Image _Cover;
+    public Image _CoverIconCostType;
+    public Text _CoverTxtUpgradeCost;
+    [Header("- Icon -")]
+    public Sprite _IconGold;
+    public Sprite _IconRuby;
     public string _ItemNo = "UP_ITEM_CASTLE";
     public void UpdateInfo(DtoShopItem item, DtoShopItem nextItem) {
         if (item._Level == 0) {
@@ -47,7 +50,7 @@ public class ListItemType01 : UnityEngine.MonoBehaviour {
         if (nextItem != null && (nextItem._CostGold != 0L || nextItem._CostRuby != 0)) {
             _TxtItemNextLevelByUp.text = nextItem._Level + " " + I2.Loc.ScriptLocalization.Get("SHOP/" + _ItemNo + "_UNIT");
         } else {
-            _BtnBuy.GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.black;
+            _BtnBuy.GetComponent<Image>().color = Color.black;
             _BtnBuy.enabled = false;
             _IconCostType.gameObject.SetActive(false);
             _TxtUpgradeCost.gameObject.SetActive(false);

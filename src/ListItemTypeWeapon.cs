@@ -1,26 +1,29 @@
-public class ListItemTypeWeapon : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Image _IconWeapon;
-    public UnityEngine.UI.Text _TxtName;
-    public UnityEngine.UI.Text _TxtLvStep;
-    public UnityEngine.UI.Text _TxtAtk;
-    public UnityEngine.UI.Text _TxtItemNextLevelStep;
-    public UnityEngine.UI.Button _BtnBuyGold;
-    public UnityEngine.UI.Image _IconGold;
-    public UnityEngine.UI.Text _TxtGold;
-    public UnityEngine.UI.Button _BtnBuyRuby;
-    public UnityEngine.UI.Image _IconRuby;
-    public UnityEngine.UI.Text _TxtRuby;
-    public UnityEngine.UI.Text _TxtFullUp;
-    [UnityEngine.HideInInspector]
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListItemTypeWeapon : MonoBehaviour {
+    [Header("- UI -")]
+    public Image _IconWeapon;
+    public Text _TxtName;
+    public Text _TxtLvStep;
+    public Text _TxtAtk;
+    public Text _TxtItemNextLevelStep;
+    public Button _BtnBuyGold;
+    public Image _IconGold;
+    public Text _TxtGold;
+    public Button _BtnBuyRuby;
+    public Image _IconRuby;
+    public Text _TxtRuby;
+    public Text _TxtFullUp;
+    [HideInInspector]
     public int _WeaponStep = 0;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public long _Gold = 0L;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public int _Ruby = 0;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public PopupWeapon _PopupWeapon;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public int _WeaponNo = 1;
     public void Init(int weaponNo, PopupWeapon popupWeapon) {
         LibWeapon libWeapon = ManagerPlay.instance._LibWeapon;
@@ -43,15 +46,15 @@ public class ListItemTypeWeapon : UnityEngine.MonoBehaviour {
         _TxtRuby.text = Utils.GetDisplayCurrency(_Ruby);
 
         bool isLocked = weaponNo > 1 && ManagerGame.instance.GetUpgradeWeaponStep(weaponNo - 1) < libWeapon._WP_MAX_STEP;
-        UnityEngine.Color buttonColor = isLocked ? UnityEngine.Color.black : UnityEngine.Color.white;
-        _BtnBuyGold.GetComponent<UnityEngine.UI.Image>().color = buttonColor;
+        Color buttonColor = isLocked ? Color.black : Color.white;
+        _BtnBuyGold.GetComponent<Image>().color = buttonColor;
         _BtnBuyGold.enabled = !isLocked;
-        _BtnBuyRuby.GetComponent<UnityEngine.UI.Image>().color = buttonColor;
+        _BtnBuyRuby.GetComponent<Image>().color = buttonColor;
         _BtnBuyRuby.enabled = !isLocked;
         _TxtItemNextLevelStep.gameObject.SetActive(!isLocked);
 
         if (_WeaponStep >= libWeapon._WP_MAX_STEP) {
-            _BtnBuyGold.GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.black;
+            _BtnBuyGold.GetComponent<Image>().color = Color.black;
             _BtnBuyGold.enabled = false;
             _TxtItemNextLevelStep.gameObject.SetActive(false);
             _IconGold.gameObject.SetActive(false);

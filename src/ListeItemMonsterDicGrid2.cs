@@ -1,8 +1,11 @@
-public class ListeItemMonsterDicGrid2 : UnityEngine.MonoBehaviour {
-    [UnityEngine.HeaderAttribute("- UI -")]
-    public UnityEngine.UI.Image _Pic;
-    public UnityEngine.UI.Image _PicEmpty;
-    public UnityEngine.UI.Text _TxtMonsterName;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListeItemMonsterDicGrid2 : MonoBehaviour {
+    [Header("- UI -")]
+    public Image _Pic;
+    public Image _PicEmpty;
+    public Text _TxtMonsterName;
     private DtoEnemy _EnemyInfo;
     public void Init(DtoEnemy enemy, DtoEnemyPic enemyPic) {
         bool isFound = ManagerGame.instance.GetMonsterDic(enemy._EnemyNo);

@@ -18,7 +18,7 @@ public class ManagerPlay : MonoBehaviour
     public static ManagerPlay instance;
 
     #region Var
-    public ManagerPlay.GameState _GS;
+    public GameState _GS;
 
     [HideInInspector]
     public PlayerBase _PlayerBase;
@@ -380,7 +380,7 @@ public class ManagerPlay : MonoBehaviour
         ManagerGame.instance.AddTotalMonsterKill();
 
         // Count next wave
-        if (instance._GS == ManagerPlay.GameState.GMAE_PLAY)
+        if (instance._GS == GameState.GMAE_PLAY)
         {
             ManagerGame.instance.AddNowWaveKillCount();
         }
@@ -540,14 +540,14 @@ public class ManagerPlay : MonoBehaviour
     public void OnAutoPlayStart()
     {
         _IsAutoPlay = true;
-        ManagerScenePlayNormal.instance._UI._IconAutoPlayOnOff.color = UnityEngine.Color.yellow;
+        ManagerScenePlayNormal.instance._UI._IconAutoPlayOnOff.color = Color.yellow;
         _LibAutoPlay.StartAutoPlay();
     }
 
     public void OnAutoPlayStop()
     {
         _IsAutoPlay = false;
-        ManagerScenePlayNormal.instance._UI._IconAutoPlayOnOff.color = UnityEngine.Color.gray;
+        ManagerScenePlayNormal.instance._UI._IconAutoPlayOnOff.color = Color.gray;
         _LibAutoPlay.StopAutoPlay();
     }
 
