@@ -45,7 +45,7 @@ public class BulletCrashChild : MonoBehaviour {
 
 						if (_IsLightningChain == true)
 						{
-							GameObject spell = (GameObject)Instantiate(_SkillLightningChain);
+							GameObject spell = Instantiate(_SkillLightningChain);
 							Vector3 pos = transform.position;
 							// The spell is placed at this child's x and z at a fixed height of 0.5
 							// and parented to this child, then SpawnSpell gives it its first

@@ -456,7 +456,7 @@ public class CharSorceressMN : PlayerBase
     #region Method - Skill
     void SkillAllTarget()
     {
-        GameObject go = Instantiate(_PF_MAGIC_EFFECT_ALL_TARGET) as GameObject;
+        Instantiate(_PF_MAGIC_EFFECT_ALL_TARGET);
     }
 
     void SkillSelf()
@@ -470,7 +470,7 @@ public class CharSorceressMN : PlayerBase
 
     void SkillMeteor()
     {
-        GameObject go = Instantiate(_PF_MAGIC_EFFECT_METEOR, _POS_GROUND.position, transform.rotation) as GameObject;
+        GameObject go = Instantiate(_PF_MAGIC_EFFECT_METEOR, _POS_GROUND.position, transform.rotation);
         go.SendMessage("SpawnSpell", _POS_GROUND.position);
     }
 
@@ -479,7 +479,7 @@ public class CharSorceressMN : PlayerBase
         DtoShopItem upgradeInfo = ManagerPlay.instance._LibShop.GetItemInfo(ManagerGame.UPGRADE_ITEM_SKILL_FIRE_BREATH, 0);
         int step = ManagerGame.instance.GetUpgradeItemStep(ManagerGame.UPGRADE_ITEM_SKILL_FIRE_BREATH);
         string skillNo = ManagerGame._ARR_SKILL_NO_FIRE_BREATH[step - 1];
-        GameObject go = Instantiate(ManagerPlay.instance._LibSkill._DicSkillInfo[skillNo]._PF_SPELL, _POS_STAFF_END.position, transform.rotation) as GameObject;
+        GameObject go = Instantiate(ManagerPlay.instance._LibSkill._DicSkillInfo[skillNo]._PF_SPELL, _POS_STAFF_END.position, transform.rotation);
         go.GetComponent<DtoBullet>()._Damage = _PlayerInfo._ATK + _PlayerInfo._ATK * upgradeInfo._AddBuff / 100;
     }
 
@@ -502,7 +502,7 @@ public class CharSorceressMN : PlayerBase
         for (int i= 0; i < upgradeInfo._AddBuff; i++)
         {
             Quaternion q = bulletAngle[i] * transform.rotation;
-            GameObject go = Instantiate(ManagerPlay.instance._LibSkill._DicSkillInfo[skillNo]._PF_SPELL, _POS_STAFF_END.position, q) as GameObject;
+            GameObject go = Instantiate(ManagerPlay.instance._LibSkill._DicSkillInfo[skillNo]._PF_SPELL, _POS_STAFF_END.position, q);
 
             go.GetComponent<DtoBullet>()._Damage = _PlayerInfo._ATK;
         }

@@ -119,7 +119,7 @@ public class GuardTowerMN : MonoBehaviour {
 
 					// The spell is spawned with the tower's rotation, and the damage is written
 					// onto its DtoBullet, which the bullet's hit scripts send to the enemy.
-					GameObject spell = (GameObject)Instantiate(_PF_SPELL, _POS_ATTACK.transform.position, this.transform.rotation);
+					GameObject spell = Instantiate(_PF_SPELL, _POS_ATTACK.transform.position, this.transform.rotation);
 					DtoBullet bullet = spell.GetComponent<DtoBullet>();
 					bullet._Damage = _TowerDamage;
 				}

@@ -246,7 +246,7 @@ public class LibDictionary : MonoBehaviour
         {
             nCalc = 7;
         }
-        result = _HERO_EXP_START + (ulong)((lv - 1) * _HERO_EXP_INCREASE_RATE * (int)Mathf.Pow(2, (int)(lv / nCalc)));
+        result = _HERO_EXP_START + (ulong)((lv - 1) * _HERO_EXP_INCREASE_RATE * (int)Mathf.Pow(2, lv / nCalc));
         return result;
     }
 
@@ -292,7 +292,7 @@ public class LibDictionary : MonoBehaviour
         result = _MONSTER_EXP_START + (ulong)((lv - 1) * _MONSTER_EXP_INCREASE_RATE);
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result = (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (ulong)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }
@@ -325,12 +325,12 @@ public class LibDictionary : MonoBehaviour
             }
             else
             {
-                result += (ulong)((float)result * _MONSTER_BOSS_EXP_INCREASE_RATE);
+                result += (ulong)(result * _MONSTER_BOSS_EXP_INCREASE_RATE);
             }
         }
         if (_WAVE_TARGET_KILL_VALENCE_RATE != 1)
         {
-            result = (ulong)((float)result * _WAVE_TARGET_KILL_VALENCE_RATE);
+            result = (ulong)(result * _WAVE_TARGET_KILL_VALENCE_RATE);
         }
         return result;
     }

@@ -47,7 +47,7 @@ public class ObjectPoolManager : MonoBehaviour
 		_LstFireBulletObjectPool = new List<GameObject>();
 		for ( int i=1; i<=_CntFireBullet01ToSpawn; ++i)
 		{
-			GameObject obj = (GameObject)Instantiate( _PF_BULLET_FIRE_01 );
+			GameObject obj = Instantiate(_PF_BULLET_FIRE_01);
 			SetParentTransform(obj);
 			obj.SetActive(false);
 			_LstFireBulletObjectPool.Add(obj);
@@ -64,17 +64,17 @@ public class ObjectPoolManager : MonoBehaviour
 
 	public GameObject GetUsableBulletFire01()
 	{
-		return (GameObject)Instantiate(_PF_BULLET_FIRE_01);
+		return Instantiate(_PF_BULLET_FIRE_01);
 	}
 
 	public GameObject GetHUD()
 	{
-		return (GameObject)Instantiate(_PF_HUD);
+		return Instantiate(_PF_HUD);
 	}
 
 	public GameObject GetEffect01()
 	{
-		return (GameObject)Instantiate(_PF_EFFECT_01);
+		return Instantiate(_PF_EFFECT_01);
 	}
 
 	public GameObject GetEnemey01()
@@ -84,32 +84,32 @@ public class ObjectPoolManager : MonoBehaviour
 
 	public GameObject GetSkillFireBress()
 	{
-		return (GameObject)Instantiate(_PF_SKILL_FIRE_BRESS);
+		return Instantiate(_PF_SKILL_FIRE_BRESS);
 	}
 
 	public GameObject GetSkillFireMeteor()
 	{
-		return (GameObject)Instantiate(_PF_SKILL_FIRE_METEOR);
+		return Instantiate(_PF_SKILL_FIRE_METEOR);
 	}
 
 	public GameObject GetEffectLevelUp()
 	{
-		return (GameObject)Instantiate(_PF_EFFECT_LEVEL_UP);
+		return Instantiate(_PF_EFFECT_LEVEL_UP);
 	}
 
 	public GameObject GetEffectTeleportation()
 	{
-		return (GameObject)Instantiate(_PF_EFFECT_TELEPORTATION);
+		return Instantiate(_PF_EFFECT_TELEPORTATION);
 	}
 
 	public GameObject GetEffectEnemyRune()
 	{
-		return (GameObject)Instantiate(_PF_EFFECT_ENEMY_RUNE);
+		return Instantiate(_PF_EFFECT_ENEMY_RUNE);
 	}
 
 	public GameObject GetEffectGold()
 	{
-		return (GameObject)Instantiate(_PF_EFFECT_GOLD);
+		return Instantiate(_PF_EFFECT_GOLD);
 	}
 
 	public void ResetItem(GameObject obj)

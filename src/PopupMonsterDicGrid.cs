@@ -28,7 +28,7 @@ public class PopupMonsterDicGrid : MonoBehaviour
 
 		for(int i = 0;i < _LstEnemy.Count; i++)
 		{
-			GameObject _Obj = Instantiate(_FP_LIST_ITEM) as GameObject;
+			GameObject _Obj = Instantiate(_FP_LIST_ITEM);
 			_Obj.transform.SetParent(_ContainerContent.transform);
 			Vector3 _pos = _Obj.transform.localPosition;
 			_pos.z = 0;

@@ -19,7 +19,7 @@ public class PopupMonsterDicGrid2 : MonoBehaviour
 
 		for(int i = 0; i < ManagerPlay.instance._LibEnemy._LstEnemyBoss.Length; i++)
 		{
-			GameObject _Obj = Instantiate(_FP_LIST_ITEM) as GameObject;
+			GameObject _Obj = Instantiate(_FP_LIST_ITEM);
 			_Obj.transform.SetParent(_ContainerContent.transform);
 			Vector3 _pos = _Obj.transform.localPosition;
 			_pos.z = 0;

@@ -52,7 +52,7 @@ public class PopupSkill : MonoBehaviour
 
 		for(int i = 0; i < _ARR_Skill.Length; i++)
 		{
-			GameObject _Obj = Instantiate(_FP_LIST_ITEM) as GameObject;
+			GameObject _Obj = Instantiate(_FP_LIST_ITEM);
 			_Obj.transform.SetParent(_ContainerContent.transform);
 			Vector3 _pos = _Obj.transform.localPosition;
 			_pos.z = 0;

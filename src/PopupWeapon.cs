@@ -16,7 +16,7 @@ public class PopupWeapon : MonoBehaviour
 
 		for(int i = 1; i <= ManagerPlay.instance._LibWeapon._WP_MAX_CNT; i++)
 		{
-			GameObject _Obj = Instantiate(_FP_LIST_ITEM) as GameObject;
+			GameObject _Obj = Instantiate(_FP_LIST_ITEM);
 			_Obj.transform.SetParent(_ContainerContent.transform);
 			Vector3 _pos = _Obj.transform.localPosition;
 			_pos.z = 0;

@@ -108,32 +108,32 @@ public class TestCharSorceressMN_02 : MonoBehaviour
     {
         Vector3 tempPosEffect = transform.position;
         tempPosEffect.y = 1f;
-        GameObject effectFireball = (GameObject)Instantiate(_PF_MAGIC_EFFECT, tempPosEffect, Quaternion.identity);
+        GameObject effectFireball = Instantiate(_PF_MAGIC_EFFECT, tempPosEffect, Quaternion.identity);
         effectFireball.transform.SetParent(transform);
     }
 
     void SkillDirection()
     {
         _TxtLog.text += "\nSkillDirection: " + _PF_MAGIC_EFFECT.ToString();
-        GameObject effectFireball = (GameObject)Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
+        GameObject effectFireball = Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
         effectFireball.SendMessage("FireProjectile", _OBJ_ENEMY.transform);
     }
 
     void SkillMeteor()
     {
-        GameObject SpellObject = (GameObject)Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
+        GameObject SpellObject = Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
         SpellObject.SendMessage("SpawnSpell", _OBJ_ENEMY.transform.position);
     }
 
     void SkillChain()
     {
-        GameObject SpellObject = (GameObject)Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
+        GameObject SpellObject = Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
         SpellObject.SendMessage("SpawnSpell", new GameObject[] { _POS_STAFF_END.gameObject, _OBJ_ENEMY });
     }
 
     void SkillThrow()
     {
-        GameObject effectFireball = (GameObject)Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
+        GameObject effectFireball = Instantiate(_PF_MAGIC_EFFECT, _POS_STAFF_END.position, transform.rotation);
         effectFireball.SendMessage("FireProjectile", _OBJ_ENEMY);
     }
 
