@@ -38,7 +38,7 @@ public class BulletCrashChild : MonoBehaviour {
 				{
 					// Enemies already in the DIE state are skipped, so a dying body still touching
 					// the bullet takes no more damage and starts no chain.
-					bool isEnemyDie = other.gameObject.GetComponent<EnemyBase>()._ES == EnemyBase.EnemyState.DIE ? true : false;
+					bool isEnemyDie = other.gameObject.GetComponent<EnemyBase>()._ES == EnemyBase.EnemyState.DIE;
 					if (isEnemyDie == false)
 					{
 						other.gameObject.SendMessage("TakeDamage", _Bullet._Damage);

@@ -410,7 +410,7 @@ public class CharSorceressMN : PlayerBase
 
     public void OnAttack(int num)
     {
-        if (!(_AS == ActionState.IDLE) & !(_AS == ActionState.MOVE))
+        if (_AS != ActionState.IDLE && _AS != ActionState.MOVE)
             return;
 
         _AS = ActionState.ATTACK;

@@ -22,8 +22,7 @@ public class DialogOk : MonoBehaviour {
 	{
 		gameObject.SetActive(true);
 		
-		string msg = I2.Loc.ScriptLocalization.Get(msg_code);
-		_TxtMsg.text = msg;
+		_TxtMsg.text = I2.Loc.ScriptLocalization.Get(msg_code);
 	}
 
 	public void CloseDialog()

@@ -24,8 +24,7 @@ public class DialogYesNo : MonoBehaviour {
 	{
 		gameObject.SetActive(true);
 		
-		string msg = I2.Loc.ScriptLocalization.Get(msg_code);
-		_TxtMsg.text = msg;
+		_TxtMsg.text = I2.Loc.ScriptLocalization.Get(msg_code);
 
 		// The caller's event object becomes the button's event itself, so the closing listener
 		// added below goes onto that same object.

@@ -344,9 +344,9 @@ public class ManagerGame : MonoBehaviour
 
     public void AddTotalPlayTimeSecond(long value)
     {
-        long cursac = GetTotalPlayTimeSecond();
-        cursac += value;
-        SetTotalPlayTimeSecond(cursac);
+        long now = GetTotalPlayTimeSecond();
+        now += value;
+        SetTotalPlayTimeSecond(now);
     }
     #endregion
 
@@ -668,7 +668,7 @@ public class ManagerGame : MonoBehaviour
     {
         int now = GetMissionBonusCnt(missionNo);
 
-        ES2.Save<int>((now + cnt), "__MISSION__" + missionNo + "__BONUS_CNT");
+        ES2.Save(now + cnt, "__MISSION__" + missionNo + "__BONUS_CNT");
     }
 
     public bool UseMissionBonusCnt(string missionNo)
@@ -897,13 +897,13 @@ public class ManagerGame : MonoBehaviour
 
     public int GetFeverCnt()
     {
-        int level = 1;
+        int cnt = 1;
 
         if (ES2.Exists("__FEVER_CNT__"))
         {
-            level = ES2.Load<int>("__FEVER_CNT__");
+            cnt = ES2.Load<int>("__FEVER_CNT__");
         }
-        return level;
+        return cnt;
     }
 
     public bool AddFeverCnt(int cnt, int max)
@@ -967,9 +967,7 @@ public class ManagerGame : MonoBehaviour
 
 	public int GetConfigBGM()
 	{
-        int value = PlayerPrefs.GetInt(TAG_CONFIG_BGM, 1);
-
-		return value;
+        return PlayerPrefs.GetInt(TAG_CONFIG_BGM, 1);
 	}
 
 
@@ -980,9 +978,7 @@ public class ManagerGame : MonoBehaviour
 
 	public int GetConfigSound()
 	{
-        int value = PlayerPrefs.GetInt(TAG_CONFIG_SOUND, 1);
-
-		return value;
+        return PlayerPrefs.GetInt(TAG_CONFIG_SOUND, 1);
 	}
     #endregion
     #endregion

@@ -129,8 +129,8 @@ public class ManagerPlay : MonoBehaviour
             {
                 _PotionWaitTimeNow += Time.deltaTime;
 
-                var vTemp = (int)_PotionWaitTimeMax - (int)_PotionWaitTimeNow;
-                _TxtPotionDelayCount.text = vTemp.ToString();
+                var vRemainSec = (int)_PotionWaitTimeMax - (int)_PotionWaitTimeNow;
+                _TxtPotionDelayCount.text = vRemainSec.ToString();
             }
         }
 
@@ -146,8 +146,8 @@ public class ManagerPlay : MonoBehaviour
             {
                 _SkillButtonCWaitTimeNow += Time.deltaTime;
 
-                var vTemp = (int)_SkillButtonCWaitTimeMax - (int)_SkillButtonCWaitTimeNow;
-                _TxtSkillButtonCDelayCount.text = vTemp.ToString();
+                var vRemainSec = (int)_SkillButtonCWaitTimeMax - (int)_SkillButtonCWaitTimeNow;
+                _TxtSkillButtonCDelayCount.text = vRemainSec.ToString();
             }
 
         }
@@ -163,8 +163,8 @@ public class ManagerPlay : MonoBehaviour
             {
                 _SkillButtonD_WaitTimeNow += Time.deltaTime;
 
-                var vTemp = (int)_SkillButtonD_WaitTimeMax - (int)_SkillButtonD_WaitTimeNow;
-                _TxtSkillButtonD_DelayCount.text = vTemp.ToString();
+                var vRemainSec = (int)_SkillButtonD_WaitTimeMax - (int)_SkillButtonD_WaitTimeNow;
+                _TxtSkillButtonD_DelayCount.text = vRemainSec.ToString();
             }
         }
 
@@ -172,12 +172,12 @@ public class ManagerPlay : MonoBehaviour
         {
             if (_ImgSkillFever_Blind.gameObject.activeSelf == true)
             {
-                int vTemp1 = 0;
+                int vFeverPercent = 0;
                 if (ManagerGame.instance.GetFeverCnt() > 0)
                 {
-                    vTemp1 = (int)(((float)ManagerGame.instance.GetFeverCnt() / (float)_MaxFeverCnt) * 100.0f);
+                    vFeverPercent = (int)(((float)ManagerGame.instance.GetFeverCnt() / (float)_MaxFeverCnt) * 100.0f);
                 }
-                _TxtSkillFever_Percent.text = vTemp1.ToString() + "%";
+                _TxtSkillFever_Percent.text = vFeverPercent.ToString() + "%";
             }
         }
     }
@@ -308,10 +308,10 @@ public class ManagerPlay : MonoBehaviour
     /// <param name="exp"></param>
     public void AddExp(ulong exp)
     {
-        ulong vExp = _LibDictionary.GetHeroLvByExp(ManagerGame.instance.GetHeroLevel());
+        ulong vMaxExp = _LibDictionary.GetHeroLvByExp(ManagerGame.instance.GetHeroLevel());
         if (ManagerGame.instance.GetHeroLevel() < instance._LibDictionary._MaxHeroLevel)
         {
-            bool vLevelUp = ManagerGame.instance.AddHeroExp(exp, vExp);
+            bool vLevelUp = ManagerGame.instance.AddHeroExp(exp, vMaxExp);
             if (vLevelUp)
             {
                 LevelUpPlayer();

@@ -19,17 +19,15 @@ public class ManagerSceneEnding : MonoBehaviour
 	{
 		Time.timeScale = 1;
 
-		long _totalMonsterKill = ManagerGame.instance.GetTotalMonsterKill();
-		_TxtTotalMonsterKill.text = Utils.GetDisplayNumberComma(_totalMonsterKill);
+		_TxtTotalMonsterKill.text = Utils.GetDisplayNumberComma(ManagerGame.instance.GetTotalMonsterKill());
 
-		long _totalGold = ManagerGame.instance.GetTotalGold();
-		_TxtTotalGold.text = Utils.GetDisplayNumberComma(_totalGold);
+		_TxtTotalGold.text = Utils.GetDisplayNumberComma(ManagerGame.instance.GetTotalGold());
 
 		long totalTime = ManagerGame.instance.GetTotalPlayTimeSecond();
 		string hour = string.Format("{0,2:00}", totalTime / 60 / 60);
 		string min = string.Format("{0,2:00}", totalTime % 3600 / 60);
 		string sec = string.Format("{0,2:00}", totalTime % 60);
-		_TxtTotalPlayTime.text = hour + " : " + min + " : " + sec + string.Empty;
+		_TxtTotalPlayTime.text = hour + " : " + min + " : " + sec;
 
 		ManagerGame.instance.AddAllClearWaveCnt();
 		ManagerGame.instance.EndingGameInit();
@@ -51,7 +49,6 @@ public class ManagerSceneEnding : MonoBehaviour
 				_set_ev_yesClicked.AddListener(() =>
 				{
 					OnGameExitYes();
-					return;
 				});
 
 				_DialogYesNoQuit.ShowDialog(_title, _set_ev_yesClicked, null);

@@ -84,7 +84,7 @@ public class ManagerScenePlayNormal : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 //Quit the application
-                string old = "TITLE/MSG_QUIT";
+                string msg_code = "TITLE/MSG_QUIT";
 
                 Button.ButtonClickedEvent eventYes = new Button.ButtonClickedEvent();
                 eventYes.AddListener(delegate
@@ -92,7 +92,7 @@ public class ManagerScenePlayNormal : MonoBehaviour
                     OnGameExitYes();
                 });
 
-                _UI.ShowDialogYesNoQuit(old, eventYes, null);
+                _UI.ShowDialogYesNoQuit(msg_code, eventYes, null);
             }
         }
     }
@@ -259,11 +259,11 @@ public class ManagerScenePlayNormal : MonoBehaviour
                     _GPGs.UpdateGPGsScore(ManagerGpgsScript.L_MONSTER_SLAYER, now_MONSTER_SLAYER);
                 }
 
-                now_MONSTER_SLAYER = ManagerGame.instance.GetGPGsData(ManagerGpgsScript.L_WAVE_CLEAR);
-                if (now_MONSTER_SLAYER > _LastGpgs_WAVE_CLEAR)
+                long now_WAVE_CLEAR = ManagerGame.instance.GetGPGsData(ManagerGpgsScript.L_WAVE_CLEAR);
+                if (now_WAVE_CLEAR > _LastGpgs_WAVE_CLEAR)
                 {
-                    _LastGpgs_WAVE_CLEAR = now_MONSTER_SLAYER;                    
-                    _GPGs.UpdateGPGsScore(ManagerGpgsScript.L_WAVE_CLEAR, now_MONSTER_SLAYER);
+                    _LastGpgs_WAVE_CLEAR = now_WAVE_CLEAR;                    
+                    _GPGs.UpdateGPGsScore(ManagerGpgsScript.L_WAVE_CLEAR, now_WAVE_CLEAR);
                 }
             }
             else
@@ -272,9 +272,9 @@ public class ManagerScenePlayNormal : MonoBehaviour
             }
 
             // Unity Ad 상태 Check
-            string old = ManagerGame.instance.GetUnityAdViewTime();
+            string unityAdViewTime = ManagerGame.instance.GetUnityAdViewTime();
             
-            if (old.Equals("0") == true)
+            if (unityAdViewTime.Equals("0") == true)
             {
                 // 버튼 출력
                 _UI._BtnUnityAd.SetActive(true);

@@ -33,11 +33,11 @@ public class MoveHoming : MonoBehaviour {
 
     void SetNearbyTarget()
     {
-		// Finds the closest child that is not dead and lies within TargetDistance. minus stays -1
+		// Finds the closest child that is not dead and lies within TargetDistance. nearestIndex stays -1
 		// when none qualifies, and the old target is then left unchanged. For example, children at
 		// 3 and 4 units with a limit of 5 give the one at 3.
 		float tmpDis = TargetDistance;
-		int minus = -1;
+		int nearestIndex = -1;
         for (int i = 0; i < TargetParent.childCount; i++)
         {
             if (tmpDis > Vector3.Distance(this.transform.position, TargetParent.GetChild(i).position))
@@ -45,13 +45,13 @@ public class MoveHoming : MonoBehaviour {
                 if (TargetParent.GetChild(i).GetComponent<EnemyBase>()._ES != EnemyBase.EnemyState.DIE)
                 {
                     tmpDis = Vector3.Distance(this.transform.position, TargetParent.GetChild(i).position);
-                    minus = i;
+                    nearestIndex = i;
                 }
             }
         }
-        if (minus >= 0)
+        if (nearestIndex >= 0)
         {
-			Target = TargetParent.GetChild(minus);
+			Target = TargetParent.GetChild(nearestIndex);
 			_TargetEnemy = Target.gameObject.GetComponent<EnemyBase>();
 		}
     }

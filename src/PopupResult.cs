@@ -21,9 +21,7 @@ public class PopupResult : MonoBehaviour
 		if(isClear)
 		{
 			_ResultClear.SetActive(true);
-			string _enemyKey = "MONSTER/"+ManagerScenePlayNormal.instance._BossInfo._EnemyNo;
-			string _txtMonName = I2.Loc.ScriptLocalization.Get(_enemyKey);
-			_TxtMonsterName.text = _txtMonName;
+			_TxtMonsterName.text = I2.Loc.ScriptLocalization.Get("MONSTER/"+ManagerScenePlayNormal.instance._BossInfo._EnemyNo);
 			_TxtGold.text = Utils.GetDisplayCurrency(ManagerScenePlayNormal.instance._BossInfo._EnemyGold);
 			_TxtRuby.text = ManagerScenePlayNormal.instance._BossClearBonusRuby.ToString();
 			_TxtExp.text = Utils.GetDisplayCurrency(ManagerScenePlayNormal.instance._BossInfo._EnemyExp);

@@ -30,7 +30,7 @@ public class PopupTalkStory : MonoBehaviour
 	private int _NowTalkOrder;
 
 	private string[] _ArrTalkStory = 
-		new string[10]
+		new string[]
 		{
 			"1,1,STORY_WV_001_01_001",
 			"1,2,STORY_WV_001_02_002",
@@ -46,13 +46,13 @@ public class PopupTalkStory : MonoBehaviour
 		};
 
 	private string[] _ArrTalkBoss = 
-		new string[1]
+		new string[]
 		{
 			"1,1,STORY_BOSS_001_01_001"
 		};
 
 	private string[] _ArrTalkBossQA_Type = 
-		new string[3]
+		new string[]
 		{
 			"STORY_BOSS_001_01_001",
 			"STORY_BOSS_001_01_002",
@@ -128,8 +128,7 @@ public class PopupTalkStory : MonoBehaviour
                     _idx_tb = 2;
                 }
                
-                string _msg_no = _ArrTalkBossQA_Type[_idx_tb];
-				UpdateTalk(1, _msg_no);
+				UpdateTalk(1, _ArrTalkBossQA_Type[_idx_tb]);
 			}
 			else
 			{
@@ -145,8 +144,7 @@ public class PopupTalkStory : MonoBehaviour
 		_ArrImgOwner[talkOwner-1].gameObject.SetActive(true);
 
 		_TxtMsg.gameObject.SetActive(true);
-		string _txtMsg = I2.Loc.ScriptLocalization.Get("STORY/"+msgId);
-		_TxtMsg.text = _txtMsg;
+		_TxtMsg.text = I2.Loc.ScriptLocalization.Get("STORY/"+msgId);
 	}
 
 	public void OnBtnNextTalk()

@@ -58,7 +58,7 @@ public class TestEnemyMN_02 : MonoBehaviour
 
         if (_Player != null)
         {
-            if ((_ES == EnemyState.IDLE))
+            if (_ES == EnemyState.IDLE)
             {
                 if (Vector3.Distance(_Player.transform.position, transform.position) > _Agent.stoppingDistance)
                 {
@@ -68,7 +68,7 @@ public class TestEnemyMN_02 : MonoBehaviour
             }
 
             // 이동
-            if ((_ES == EnemyState.MOVE))
+            if (_ES == EnemyState.MOVE)
             {
                 if (Vector3.Distance(_Player.transform.position, transform.position) > _Agent.stoppingDistance)
                 {

@@ -142,31 +142,30 @@ public class UiScenePlayNormal : MonoBehaviour {
 	}
 
 	public void UiUpdateHeroHP() {
-		long goal_hp = ManagerPlay.instance._PlayerBase._PlayerInfo._HP;
+		long now_hp = ManagerPlay.instance._PlayerBase._PlayerInfo._HP;
 		// The first value is the player's current HP; this one is the full HP that the level table
 		// gives for the hero's level, and it is shown after the slash.
-		long now_hp  = ManagerPlay.instance._LibDictionary.GetHeroLvByHP(ManagerGame.instance.GetHeroLevel());
-		_TxtHeroHP.text = Utils.GetDisplayCurrency(goal_hp) + "/" + Utils.GetDisplayCurrency(now_hp);
+		long max_hp = ManagerPlay.instance._LibDictionary.GetHeroLvByHP(ManagerGame.instance.GetHeroLevel());
+		_TxtHeroHP.text = Utils.GetDisplayCurrency(now_hp) + "/" + Utils.GetDisplayCurrency(max_hp);
 		// The bar's x scale is current over full HP, since 100 and 0.01 cancel; for example 750 of
 		// 1000 gives 0.75.
-		_PlayerHpBar.transform.localScale = new Vector3((100f * ((float)goal_hp / (float)now_hp) * 0.01f), 1f, 1f);
+		_PlayerHpBar.transform.localScale = new Vector3((100f * ((float)now_hp / (float)max_hp) * 0.01f), 1f, 1f);
 	}
 
 	public void UiUpdateHeroATK() {
-		string str = Utils.GetDisplayCurrency(ManagerPlay.instance._PlayerBase._PlayerInfo._ATK);
-		_TxtHeroATK.text = str;
+		_TxtHeroATK.text = Utils.GetDisplayCurrency(ManagerPlay.instance._PlayerBase._PlayerInfo._ATK);
 	}
 
 	public void UiUpdateHeroExp() {
 		ulong now_exp = ManagerGame.instance.GetHeroExp();
 		ulong goal_exp = ManagerPlay.instance._LibDictionary.GetHeroLvByExp(ManagerGame.instance.GetHeroLevel());
-		float num = 0;
+		float expPercent = 0;
 		// With zero experience the division is skipped and the text shows 0.00%.
 		if(now_exp > 0) {
-			num = (((float)now_exp / (float)goal_exp) * 100);
+			expPercent = ((float)now_exp / (float)goal_exp) * 100;
 		}
 		// Shown to two decimals; for example 150 of 400 exp gives 37.50%.
-		_TxtHeroExp.text = string.Format("{0:0.00}%", num);
+		_TxtHeroExp.text = string.Format("{0:0.00}%", expPercent);
 
 		if(now_exp > 0) {
             // The same ratio is scaled to the full bar, so 150/400 × 82.22 ≈ 30.83; the cap below
