@@ -126,7 +126,7 @@ public class EnemyGenerate2 : MonoBehaviour
         }
     }
 
-    public void BassCallTeleport()
+    public void BossCallTeleport()
     {
         ManagerPlay.instance._IsBossCall = true;
         ManagerScenePlayNormal.instance._UI._BtnBossCall.gameObject.SetActive(false);
@@ -152,13 +152,11 @@ public class EnemyGenerate2 : MonoBehaviour
         ManagerScenePlayNormal.instance._BossInfo = enemyInfo;
 
         ManagerScenePlayNormal.instance._UI.ShowBossInfo();
-        string name = ScriptLocalization.Get("MONSTER/" + enemyInfo._EnemyNo);
-        ManagerScenePlayNormal.instance._UI.UiUpdateBossName(name);
+        ManagerScenePlayNormal.instance._UI.UiUpdateBossName(ScriptLocalization.Get("MONSTER/" + enemyInfo._EnemyNo));
         objBody.transform.SetParent(_GroupEnemey.transform);
         objBody.GetComponent<EnemyBase>()._IsStayState = true;
 
-        Quaternion quaternion = Quaternion.Euler(0f, 200f, 0f);
-        objBody.transform.rotation = quaternion;
+        objBody.transform.rotation = Quaternion.Euler(0f, 200f, 0f);
 
         objBody.tag = ManagerPlay.TAG_NAME_EMPTY;
 

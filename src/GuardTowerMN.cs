@@ -96,7 +96,7 @@ public class GuardTowerMN : MonoBehaviour {
 
 	IEnumerator LoopTargetAttack()
 	{
-		float _DelayTime = 0.1f;
+		float delayTime = 0.1f;
 		// The loop runs until the target is gone or dead. Time is added in 0.1 second
 		// steps, so with the default 0.5 second delay a shot fires about every half second. The
 		// timer also grows when the game is not playing, so the first check after play resumes can
@@ -104,7 +104,7 @@ public class GuardTowerMN : MonoBehaviour {
 		while(_EnemyTarget != null && _EnemyTarget._ES != EnemyBase.EnemyState.DIE)
 		{
 			// 공격 Delay
-			_AttackDelayTimeNow += _DelayTime;
+			_AttackDelayTimeNow += delayTime;
 
 			if (ManagerPlay.instance._GS == ManagerPlay.GameState.GMAE_PLAY)
 			{
@@ -113,8 +113,7 @@ public class GuardTowerMN : MonoBehaviour {
 				{
 					_AttackDelayTimeNow = 0.0f;
 
-					string itemNo = ManagerGame.UPGRADE_ITEM_TOWER;
-					DtoShopItem db = ManagerPlay.instance._LibShop.GetItemInfo(itemNo, 0);
+					DtoShopItem db = ManagerPlay.instance._LibShop.GetItemInfo(ManagerGame.UPGRADE_ITEM_TOWER, 0);
 					_TowerDamage = db._AddBuff;
 
 					// The spell is spawned with the tower's rotation, and the damage is written
@@ -125,7 +124,7 @@ public class GuardTowerMN : MonoBehaviour {
 				}
 			}
 
-			yield return new WaitForSeconds(_DelayTime);
+			yield return new WaitForSeconds(delayTime);
 		}
     }
 

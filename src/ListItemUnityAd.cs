@@ -41,11 +41,11 @@ public class ListItemUnityAd : MonoBehaviour
             {
                 //표시 '광고'
                 _TxtReuseTime.text = ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
-                _BtnAdView.gameObject.GetComponent<Button>().interactable = true;
+                _BtnAdView.interactable = true;
             }
             else
             {
-                long saveSecond = System.Convert.ToInt64(saveSecondString);
+                long saveSecond = Convert.ToInt64(saveSecondString);
 
                 DateTime currentDate = DateTime.Now;
                 DateTime oldDate = DateTime.FromBinary(saveSecond);
@@ -56,7 +56,7 @@ public class ListItemUnityAd : MonoBehaviour
                 if (diffSecond >= ManagerGame.instance._UnityAdMaxSecond)
                 {
                     _TxtReuseTime.text = ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
-                    _BtnAdView.gameObject.GetComponent<Button>().interactable = true;
+                    _BtnAdView.interactable = true;
 
                     ManagerGame.instance.SetUnityAdViewTime("0");
                 }
@@ -64,12 +64,12 @@ public class ListItemUnityAd : MonoBehaviour
                 {
                     _TxtReuseTime.gameObject.SetActive(true);
 
-                    _BtnAdView.gameObject.GetComponent<Button>().interactable = false;
+                    _BtnAdView.interactable = false;
 
                     string min = string.Format("{0,2:00}", (ManagerGame.instance._UnityAdMaxSecond - diffSecond) / 60);
                     string sec = string.Format("{0,2:00}", (ManagerGame.instance._UnityAdMaxSecond - diffSecond) % 60);
 
-                    _TxtReuseTime.text = string.Empty + min + ":" + sec + string.Empty;
+                    _TxtReuseTime.text = min + ":" + sec;
                 }
             }
 
@@ -84,12 +84,12 @@ public class ListItemUnityAd : MonoBehaviour
         if (saveSecondString.Equals("0"))
         {
             //표시 '광고'
-            _TxtReuseTime.text = I2.Loc.ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
-            _BtnAdView.gameObject.GetComponent<Button>().interactable = true;
+            _TxtReuseTime.text = ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
+            _BtnAdView.interactable = true;
         }
         else
         {
-            long saveSecond = System.Convert.ToInt64(saveSecondString);
+            long saveSecond = Convert.ToInt64(saveSecondString);
 
             DateTime currentDate = DateTime.Now;
             DateTime oldDate = DateTime.FromBinary(saveSecond);
@@ -99,8 +99,8 @@ public class ListItemUnityAd : MonoBehaviour
 
             if (diffSecond >= ManagerGame.instance._UnityAdMaxSecond)
             {
-                _TxtReuseTime.text = I2.Loc.ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
-                _BtnAdView.gameObject.GetComponent<Button>().interactable = true;
+                _TxtReuseTime.text = ScriptLocalization.Get("SHOP/SHOP_ITEM_UNITY_AD_BTN");
+                _BtnAdView.interactable = true;
 
                 ManagerGame.instance.SetUnityAdViewTime("0");
             }
@@ -108,12 +108,12 @@ public class ListItemUnityAd : MonoBehaviour
             {
                 _TxtReuseTime.gameObject.SetActive(true);
 
-                _BtnAdView.gameObject.GetComponent<Button>().interactable = false;
+                _BtnAdView.interactable = false;
 
                 string min = string.Format("{0,2:00}", (ManagerGame.instance._UnityAdMaxSecond - diffSecond) / 60);
                 string sec = string.Format("{0,2:00}", (ManagerGame.instance._UnityAdMaxSecond - diffSecond) % 60);
 
-                _TxtReuseTime.text = string.Empty + min + ":" + sec + string.Empty;
+                _TxtReuseTime.text = min + ":" + sec;
             }
         }
     }
@@ -122,7 +122,7 @@ public class ListItemUnityAd : MonoBehaviour
     {
         Debug.Log("OnBtnUnityAdViewClick");
         _TxtReuseTime.text = "00:00";
-        _BtnAdView.gameObject.GetComponent<Button>().interactable = false;
+        _BtnAdView.interactable = false;
         
         ManagerScenePlayNormal.instance._UnityAds.ShowAd(ManagerGame.AD_ID_UNITY_VIDEO);
     }

@@ -407,7 +407,7 @@ public class ManagerScenePlayNormal : MonoBehaviour
 
     public void OnBossCall()
     {
-        _EnemyGenerate.BassCallTeleport();
+        _EnemyGenerate.BossCallTeleport();
     }
 
     #region [ CASTLE HP RECOVER ]
