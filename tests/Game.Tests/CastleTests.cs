@@ -3,7 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 9 in the castle and ending scenes, through the host's commands.</summary>
+/// <summary>The scene flow, saved progress, waves, hero, tower, kills, boss, stories and ending, through
+/// the host's commands.</summary>
 public class CastleTests
 {
     static ManagerGame G { get { return ManagerGame.instance; } }

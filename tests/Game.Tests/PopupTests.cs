@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10 to 20: the castle scene's shop, weapons, missions, monster book, settings, help,
+/// <summary>The castle scene's shop, weapons, missions, monster book, settings, help,
 /// HUD buttons, Google Play Games, the back key and analytics, through the host's commands.</summary>
 public class PopupTests
 {
