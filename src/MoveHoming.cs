@@ -33,9 +33,9 @@ public class MoveHoming : MonoBehaviour {
 
     void SetNearbyTarget()
     {
-		// Finds the closest child that is not dead and lies within TargetDistance. nearestIndex stays -1
-		// when none qualifies, and the old target is then left unchanged. For example, children at
-		// 3 and 4 units with a limit of 5 give the one at 3.
+		// Finds the closest child that is not dead and lies within TargetDistance. nearestIndex stays
+		// -1 when none qualifies, and the old target is then left unchanged. For example, children
+		// at 3 and 4 units with a limit of 5 give the one at 3.
 		float tmpDis = TargetDistance;
 		int nearestIndex = -1;
         for (int i = 0; i < TargetParent.childCount; i++)
